@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GoogleTagEditorMode : MonoBehaviour {
+	
+	/// <summary>
+	/// Holding JSON file from Assets/Plugins/Resources
+	/// </summary>
+	public TextAsset jsonFile;
+
+	/// <summary>
+	/// List of key-values loaded in editor
+	/// </summary>
+	public List<Value> editorValues;
+
+	//=============================================     EDITOR FUNCTIONS      ==============================================
+	public int GetAchievementFrequency()
+	{
+		string adLimitParamString = "AchievementFrequency";
+		return (int)Singleton<GoogleTagManagerPlugin>.Instance.GetLong(adLimitParamString, false);
+	}
+
+	public string GetVariation()
+	{
+		string key = "siema";
+		return Singleton<GoogleTagManagerPlugin>.Instance.GetString(key, false);
+	}
+
+	[Serializable]
+	public class Value {
+		public string key;
+		public string value;
+	}
+}

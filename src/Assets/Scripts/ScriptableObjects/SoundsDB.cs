@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+[CreateAssetMenu]
+public class SoundsDB : ScriptableObject
+{
+    [SerializeField]
+    private List<SoundSet> soundSets;
+
+    public SoundSet GetSoundSet(SoundType type)
+    {
+        return soundSets.Find(x => x.type == type);
+    }
+}
+
+[Serializable]
+public class SoundSet
+{
+    public SoundType type;
+    public List<AudioClip> clips;
+}

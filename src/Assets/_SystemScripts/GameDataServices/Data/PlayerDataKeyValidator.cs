@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerDataKeyValidator {
+    public bool IsValid (string key) {
+        return key.Length > 3;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ContinueSceneInitializer : GenericSceneInitializer<ContinueSceneInitializer, IContinueSceneDirector, ContinueSceneManager> {
+    public void Init (IContinueSceneDirector director, GameplayState gameplayState) {
+        manager.Init(director, gameplayState);
+    }
+}

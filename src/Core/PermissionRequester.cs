@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public partial class PermissionRequester : MonoBehaviour
+{
+    private void Awake()
+    {
+        RequestAndroidPermissions();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InterstitialOfferVisual : OfferVisual
+{
+    public void Init()
+    {
+
+    }
+}

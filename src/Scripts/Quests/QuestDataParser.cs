@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class QuestDataParser : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+}
