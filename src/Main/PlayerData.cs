@@ -230,10 +230,11 @@ public class DeviceData
     {
         get
         {
-            return false;
+            return Convert.ToBoolean(PlayerPrefs.GetInt(IS_MICROPHONE_MODE_KEY, 0));
         }
         set
         {
+            PlayerPrefs.SetInt(IS_MICROPHONE_MODE_KEY, Convert.ToInt32(value));
         }
     }
     public static float MicrophoneSensitivity

@@ -20,6 +20,10 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     private void Start()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        GetComponent<ALROREN.MicroAnalytics.MicroAnalytics>().Init();
+        DeviceData.TotalAppRunTimes++;
+        DeviceData.InstallTime = DateTime.Now;
+        DeviceData.AppStartedTime = DateTime.Now;
         Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.Login();
         OpenFirstScenes();
     }

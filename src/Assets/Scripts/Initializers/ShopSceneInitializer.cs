@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using SelbeDor.PlayerPerformance;
+using static SelbeDor.PlayerPerformance;
 using UnityEngine;
 
 public class ShopSceneInitializer : GenericSceneInitializer<ShopSceneInitializer, IShopSceneDirector, ShopSceneManager>

@@ -1,6 +1,6 @@
-using SelbeDor.Onboarding.Milestones;
+using static SelbeDor.Onboarding.Milestones;
 using JalvoVio;
-using SelbeDor.PlayerPerformance;
+using static SelbeDor.PlayerPerformance;
 using UnityEngine;
 
 public class ContinueSceneManager : MonoBehaviour, IContinueScenemanagerButtonsListener

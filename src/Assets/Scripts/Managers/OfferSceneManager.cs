@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DBs;
 using UnityEngine;
 
 public class OfferSceneManager : MonoBehaviour
@@ -16,7 +15,7 @@ public class OfferSceneManager : MonoBehaviour
 
     private bool debugMode
     {
-        get { return BuildSettingsDB.OffersManagerDebugMode; }
+        get { return DBs.BuildSettingsDB.OffersManagerDebugMode; }
     }
 
     public void Init(IOfferSceneDirector director)

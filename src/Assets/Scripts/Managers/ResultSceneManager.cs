@@ -1,5 +1,5 @@
 using System.Collections;
-using SelbeDor.Onboarding.Milestones;
+using static SelbeDor.Onboarding.Milestones;
 using UnityEngine;
 
 public class ResultSceneManager : MonoBehaviour, IResultScenemanagerButtonsListener

@@ -1,4 +1,4 @@
-using SelbeDor.Onboarding.Milestones;
+using static SelbeDor.Onboarding.Milestones;
 using JalvoVio;
 using UnityEngine;
 

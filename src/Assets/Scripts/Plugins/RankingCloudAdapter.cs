@@ -59,8 +59,8 @@ namespace JalvoVio
         {
             base.Awake();
             GooglePlayConnection connection = GooglePlayConnection.Instance;
-            p_rankingInstance = gameObject.AddComponent<GooglePlay>();
-            p_saveGameInstance = gameObject.AddComponent<GoogleSaveGame>();
+            p_rankingInstance = gameObject.AddComponent<DummyRanking>();
+            p_saveGameInstance = gameObject.AddComponent<DummySave>();
         }
 
         private void Start()

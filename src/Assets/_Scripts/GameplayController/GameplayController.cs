@@ -1,4 +1,4 @@
-using SelbeDor.Onboarding;
+using static SelbeDor.Onboarding;
 using UnityEngine;
 
 public class GameplayController : MonoBehaviour,

@@ -231,13 +231,13 @@ public abstract class BaseQuest : MonoBehaviour, IQuest, IQuestUI
         {
             if (StoredData.CloudData.CharactersBought.Count > 1 && CommonMethods.RandomBool(0.5f))
             {
-                requiredCharacter = StoredDataHelper.GetCharacters(unlockedOnly: true).RandomElement();
+                requiredCharacter = StoredDataHelper.GetCharacters(bought: true).RandomElement();
                 StoredData.CloudData.QuestRequiredCharacter = requiredCharacter;
             }
 
             if (StoredData.CloudData.GumsBought.Count > 1 && CommonMethods.RandomBool(0.5f))
             {
-                List<int> gumToDraw = StoredDataHelper.GetGums(unlockedOnly: true);
+                List<int> gumToDraw = StoredDataHelper.GetGums(bought: true);
                 requiredGum = gumToDraw.RandomElement();
                 StoredData.CloudData.QuestRequiredGum = requiredGum;
             }

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SelbeDor.PlayerPerformance.Bought;
-using SelbeDor.Onboarding.Milestones;
-using SelbeDor.Offers;
+using static SelbeDor.PlayerPerformance.Bought;
+using static SelbeDor.Onboarding.Milestones;
+using static SelbeDor.Offers;
 
 public class CharacterDiscountOfferManager : IOfferManager
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using SA.Common.Animation;
-using SelbeDor.Offers;
+using static SelbeDor.Offers;
 
 public class CharacterDiscountOfferVisual : OfferVisual
 {

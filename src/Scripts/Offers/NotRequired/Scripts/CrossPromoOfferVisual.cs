@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using System;
-using SelbeDor.Offers;
+using static SelbeDor.Offers;
 
 public class CrossPromoOfferVisual : OfferVisual
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using TMPro;
-using SelbeDor.Offers;
+using static SelbeDor.Offers;
 
 public class GumDiscountOfferVisual : OfferVisual
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using JalvoVio;
-using SelbeDor.Offers;
+using static SelbeDor.Offers;
 
 public class InterstitialOfferManager : IOfferManager
 {

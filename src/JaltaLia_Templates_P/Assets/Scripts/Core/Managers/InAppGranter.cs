@@ -1,5 +1,5 @@
 using UnityEngine;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction;
 
 public class InAppGranter : MonoBehaviour
 {

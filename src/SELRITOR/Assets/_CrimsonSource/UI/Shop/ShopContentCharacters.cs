@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using SelbeDor.Onboarding;
+using static SelbeDor.Onboarding;
 
 public class ShopContentCharacters : ShopContent
 {

@@ -1,7 +1,6 @@
-using DBs;
 using System.Collections.Generic;
 using System.Linq;
-using SelbeDor.Onboarding;
+using static SelbeDor.Onboarding;
 using UnityEngine;
 
 public class ShopContentGums : ShopContent

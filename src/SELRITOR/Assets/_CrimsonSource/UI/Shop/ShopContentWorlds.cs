@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using SelbeDor.Onboarding;
+using static SelbeDor.Onboarding;
 
 public class ShopContentWorlds : ShopContent
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DBs;
 using UnityEngine;
 
 [ExecuteInEditMode]
@@ -24,8 +23,8 @@ public class ShopDataLoader : MonoBehaviour
     {
         Debug.Log("Loading Shop Data");
         //Get the available and coming soon world Ids
-        availableWorlds = AvailableContentDB.AvailableWorlds;
-        comingSoonWorlds = AvailableContentDB.ComingSoonWorlds;
+        availableWorlds = DBs.AvailableContentDB.AvailableWorlds;
+        comingSoonWorlds = DBs.AvailableContentDB.ComingSoonWorlds;
 
         LoadGums();
         LoadCharacters();

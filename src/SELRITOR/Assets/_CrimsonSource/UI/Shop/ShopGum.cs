@@ -1,4 +1,3 @@
-using DBs;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using DBs;
 
 public class ShopGumInfoPopUp : MonoBehaviour
 {
@@ -48,9 +47,9 @@ public class ShopGumInfoPopUp : MonoBehaviour
 
     public void SetNameAndIcon()
     {
-        GumVisualInfo visuals = GumVisualsDB.GetInfoByGumID(currentGumID);
+        GumVisualInfo visuals = DBs.GumVisualsDB.GetInfoByGumID(currentGumID);
         gumName.text = visuals.Name;
-        gumName.color = GumVisualsDB.GetInfoByGumID(currentGumID).GumNameColor;
+        gumName.color = DBs.GumVisualsDB.GetInfoByGumID(currentGumID).GumNameColor;
         gumIcon.sprite = visuals.Icon;
     }
 
@@ -61,8 +60,8 @@ public class ShopGumInfoPopUp : MonoBehaviour
 
     public void SetStats()
     {
-        GumStatsInfo selectedGumStats = GumStatsDB.GetInfoByGumID(DeviceData.SelectedGum);
-        GumStatsInfo newGumStats = GumStatsDB.GetInfoByGumID(currentGumID);
+        GumStatsInfo selectedGumStats = DBs.GumStatsDB.GetInfoByGumID(DeviceData.SelectedGum);
+        GumStatsInfo newGumStats = DBs.GumStatsDB.GetInfoByGumID(currentGumID);
 
         statRowPoints.SetRow(selectedGumStats.Points, newGumStats.Points);
         statRowSpeed.SetRow(selectedGumStats.Speed, newGumStats.Speed);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DBs;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,8 +26,8 @@ public class ShopGumPack : MonoBehaviour
     {
         this.shopContentGums = shopContentGums;
         this.worldID = worldID;
-        SetWorldTitle(WorldVisualsDB.GetVisualByWorldID(worldID).Name);
-        SetupGums(WorldGumsRelationsDB.GetRelationByWorldID(worldID));
+        SetWorldTitle(DBs.WorldVisualsDB.GetVisualByWorldID(worldID).Name);
+        SetupGums(DBs.WorldGumsRelationsDB.GetRelationByWorldID(worldID));
     }
 
     private void SetWorldTitle(string worldName)
@@ -48,7 +47,7 @@ public class ShopGumPack : MonoBehaviour
 
         for (int i = 0; i < loadedGumIDs.Count; i++)
         {
-            gums[i].Setup(loadedGumIDs[i], GumVisualsDB.GetInfoByGumID(loadedGumIDs[i]).Icon, this);
+            gums[i].Setup(loadedGumIDs[i], DBs.GumVisualsDB.GetInfoByGumID(loadedGumIDs[i]).Icon, this);
         }
     }
     
@@ -84,15 +83,15 @@ public class ShopGumPack : MonoBehaviour
     private void SetStateUnlocked()
     {
         lockedInfo.SetActive(false);
-        header.color = WorldVisualsDB.GetVisualByWorldID(worldID).HeaderColor;
+        header.color = DBs.WorldVisualsDB.GetVisualByWorldID(worldID).HeaderColor;
     }
 
     private void SetStateLocked()
     {
         lockedInfo.SetActive(true);
 
-        int requiredLevel = WorldStatsDB.GetRequiredLevel(worldID);
-        string requiredWorldName = WorldVisualsDB.GetVisualByWorldID(AvailableContentDB.GetPreviousWorld(worldID)).Name;
+        int requiredLevel = DBs.WorldStatsDB.GetRequiredLevel(worldID);
+        string requiredWorldName = DBs.WorldVisualsDB.GetVisualByWorldID(DBs.AvailableContentDB.GetPreviousWorld(worldID)).Name;
 
         const string OR_CONTENT =
             "<size=50>OR</size>" +

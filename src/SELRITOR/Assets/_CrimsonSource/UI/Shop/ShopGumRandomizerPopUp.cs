@@ -1,13 +1,12 @@
 using JalvoVio;
-using DBs;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using SelbeDor.Onboarding;
-using SelbeDor.PlayerPerformance;
+using static SelbeDor.Onboarding;
+using static SelbeDor.PlayerPerformance;
 using ButtonState = ButtonStateController.ButtonState;
 
 public class ShopGumRandomizerPopUp : MonoBehaviour
@@ -106,12 +105,12 @@ public class ShopGumRandomizerPopUp : MonoBehaviour
 
         randomizedGumPool.Clear();
 
-        for (int i = 0; i < WorldGumsRelationsDB.GetWorldGumIDs(worldID).Count; i++)
+        for (int i = 0; i < DBs.WorldGumsRelationsDB.GetWorldGumIDs(worldID).Count; i++)
         {
-            int gumID = WorldGumsRelationsDB.GetWorldGumIDs(worldID)[i];
+            int gumID = DBs.WorldGumsRelationsDB.GetWorldGumIDs(worldID)[i];
             if (!StoredDataHelper.IsGumBought(gumID))
             {
-                randomizedGumPool.Add(GumVisualsDB.GetInfoByGumID(gumID));
+                randomizedGumPool.Add(DBs.GumVisualsDB.GetInfoByGumID(gumID));
             }
         }
     }
@@ -134,7 +133,7 @@ public class ShopGumRandomizerPopUp : MonoBehaviour
         StoredDataHelper.SetGumBought(wonGumID);
         DeviceData.SelectedGum = wonGumID;
 
-        rewardGum.sprite = GumVisualsDB.GetInfoByGumID(wonGumID).Icon;
+        rewardGum.sprite = DBs.GumVisualsDB.GetInfoByGumID(wonGumID).Icon;
         anim.SetTrigger("Randomize");
 
         Bought.Gum.LogEvent(wonGumID, wasDiscounted ? videoPrice : normalPrice, wasDiscounted ? true : false);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using SelbeDor.PlayerPerformance.Bought;
-using DBs;
+using static SelbeDor.PlayerPerformance.Bought;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

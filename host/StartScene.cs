@@ -1,0 +1,51 @@
+// The StartScene as saved in the editor: the start menu, the quest panel, the coins bar and the start screen's popups.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    private static void StartScene()
+    {
+        GameObject canvas = Build.Object("StartCanvas");
+        Build.Child<CoinsBarUI>(canvas, "CoinsBar");
+        Build.Child<ExperienceBarUI>(canvas, "ExperienceBar");
+
+        QuitPopUp quitPopUp = Build.Child<QuitPopUp>(canvas, "QuitPopUp");
+        BackButtonSupport quitBack = BackButton(quitPopUp.gameObject, quitPopUp.OnButtonBack);
+        StartMenu startMenu = Build.Child<StartMenu>(canvas, "StartMenu", "quitPopUp", quitPopUp);
+        Build.Set(startMenu, "anim", Animator(startMenu.gameObject, ("Hide", 0.3f)),
+            "tapToPlayAnim", Animator(Build.Object("TapToPlay", startMenu.gameObject), ("Show", 0.5f), ("Hide", 0.3f)));
+        Build.Set(BackButton(startMenu.gameObject, startMenu.OnBackButtonQuit), "overridingBackButtons", new[] { quitBack });
+
+        QuestUIDrawer questDrawer = Build.Child<QuestUIDrawer>(canvas, "QuestPanel", "toggleImage", Toggle(canvas, "QuestContentToggle"));
+        Build.Set(questDrawer, "anim", Animator(questDrawer.gameObject),
+            "toggleCharacterIcons", new TMPro.TextMeshProUGUI[0], "toggleGumIcons", new TMPro.TextMeshProUGUI[0]);
+
+        StartSceneManager manager = Build.Child<StartSceneManager>(canvas, "StartSceneManager",
+            "startMenu", startMenu,
+            "questDrawer", questDrawer,
+            "vipPopUp", Build.Child<VipPopUp>(canvas, "VipPopUp"),
+            "settingsPopUp", Build.Child<SettingsPopUp>(canvas, "SettingsPopUp",
+                "toggleMusic", Toggle(canvas, "MusicToggle"),
+                "toggleSound", Toggle(canvas, "SoundToggle"),
+                "toggleMicrophone", Toggle(canvas, "MicrophoneToggle")),
+            "canvas", canvas);
+        Build.Set(manager, "premiumShopPopUp", Build.Child<PremiumShopPopUp>(canvas, "PremiumShopPopUp", "startSceneManager", manager));
+        Build.Add<StartSceneInitializer>(Build.Object("StartSceneInitializer"), "manager", manager);
+    }
+
+    private static ToggleImage Toggle(GameObject parent, string name)
+    {
+        return Build.Child<ToggleImage>(parent, name,
+            "on", Resources.Load<Sprite>("UI/ToggleOn"),
+            "off", Resources.Load<Sprite>("UI/ToggleOff"));
+    }
+
+    /// <summary>The phone's back key on this object presses a button that calls the given method.</summary>
+    private static BackButtonSupport BackButton(GameObject parent, UnityEngine.Events.UnityAction onClick)
+    {
+        Button button = Build.Child<Button>(parent, "BackButton");
+        button.onClick.AddListener(onClick);
+        return Build.Add<BackButtonSupport>(parent, "button", button, "overridingBackButtons", new BackButtonSupport[0]);
+    }
+}

@@ -1,0 +1,12 @@
+// Where a list first repeats an element (CommonExtensions.GetNotUniqueElementSearchResult).
+public class UniqueElementsSearchResult
+{
+    public int Index { get; private set; }
+    public object Value { get; private set; }
+
+    public UniqueElementsSearchResult(int index, object value)
+    {
+        Index = index;
+        Value = value;
+    }
+}

@@ -1,0 +1,5 @@
+public interface IButtonStateListener
+{
+    void OnPress();
+    void OnRelease();
+}

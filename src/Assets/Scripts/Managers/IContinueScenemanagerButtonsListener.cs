@@ -1,0 +1,6 @@
+public interface IContinueScenemanagerButtonsListener
+{
+    void OnContinueButtonClicked();
+    void OnContinueButtonClickedVip();
+    void OnCancelButtonClicked();
+}

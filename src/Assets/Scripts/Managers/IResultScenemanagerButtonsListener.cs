@@ -1,0 +1,4 @@
+public interface IResultScenemanagerButtonsListener
+{
+    void OnCloseResultSceneButtonClicked();
+}

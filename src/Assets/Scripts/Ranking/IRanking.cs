@@ -1,0 +1,15 @@
+namespace JalvoVio
+{
+    // Sign-in, leaderboards and achievements of the ranking service (RankingCloudAdapter.p_rankingInstance).
+    public interface IRanking
+    {
+        bool p_IsAuthenticated { get; }
+
+        void Init(LeaderboardCfg[] leaderboardsCfg, AchievementsCfg[] achievementsCfg);
+        void Login();
+        void ReportScore(RCLeaderboard leaderboard, long score);
+        void ShowLeaderboards();
+        void ShowAchievements();
+        void AchievementUnlock(RCAchievement achievement);
+    }
+}

@@ -1,0 +1,8 @@
+namespace JalvoVio
+{
+    public enum RCLeaderboard
+    {
+        HIGHSCORE,
+        TOTALSCORE,
+    }
+}

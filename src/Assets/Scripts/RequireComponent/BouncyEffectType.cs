@@ -1,0 +1,7 @@
+public enum BouncyEffectType
+{
+    Good,
+    Perfect,
+    Highscore,
+    Title
+}

@@ -1,0 +1,5 @@
+public interface IContinueSceneDirector
+{
+    void OpenResultScene();
+    void GameContinue();
+}

@@ -1,0 +1,6 @@
+public interface IGameSceneDirector
+{
+    void OpenGame();
+    void OpenResultScene();
+    void OpenContinueScene();
+}

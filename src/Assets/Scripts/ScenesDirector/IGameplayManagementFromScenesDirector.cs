@@ -1,0 +1,6 @@
+public interface IGameplayManagementFromScenesDirector
+{
+    void OpenGame();
+    void CloseGame();
+    void ContinueGame();
+}

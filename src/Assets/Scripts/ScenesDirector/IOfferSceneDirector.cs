@@ -1,0 +1,5 @@
+public interface IOfferSceneDirector
+{
+    void OpenStartScene();
+    void OpenGumMachineInShopScene(int gumMachineWorldID, bool isFree);
+}

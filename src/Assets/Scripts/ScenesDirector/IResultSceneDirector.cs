@@ -1,0 +1,4 @@
+public interface IResultSceneDirector
+{
+    void OpenOfferScene();
+}

@@ -1,0 +1,4 @@
+public interface IShopSceneDirector
+{
+    void BackToStartScene();
+}

@@ -1,0 +1,4 @@
+public interface IStartSceneDirector
+{
+    void OpenShopScene(int shopTab);
+}

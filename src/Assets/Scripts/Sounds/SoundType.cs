@@ -1,0 +1,30 @@
+// Kinds of sounds; SoundsDB holds the clips of each and SoundPlayer a group per kind.
+public enum SoundType
+{
+    ButtonClick,
+    GameplayBG,
+    MusicMenu,
+    MenuIdleSound,
+    GameplayIdleSound,
+    HighScore,
+    BalloonBlowing,
+    BalloonBreak,
+    BalloonNormalAccept,
+    BalloonPerfectAccept,
+    BalloonPerfectTrumpet,
+    PopupDisplay,
+    CoinEarned,
+    GameStarted,
+    NewQuest,
+    QuestComplete,
+    NewCharacter,
+    TabClick,
+    Scroll,
+    CharacterSelectCustom,
+    OtherSounds,
+    CharacterBought,
+    Munching,
+    ResultAnim1,
+    ResultAnim2,
+    ResultAnim3
+}

@@ -1,0 +1,8 @@
+public enum BubbleQuality
+{
+    None,
+    TooSmall,
+    TooBig,
+    Perfect,
+    Normal
+}

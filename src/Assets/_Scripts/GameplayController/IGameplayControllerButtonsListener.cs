@@ -1,0 +1,7 @@
+public interface IGameplayControllerButtonsListener
+{
+    void OnBlowButtonPressed();
+    void OnBlowButtonReleased();
+    void OnBlowMicrophoneStart();
+    void OnBlowMicrophoneStop();
+}

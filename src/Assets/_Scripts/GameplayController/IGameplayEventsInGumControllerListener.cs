@@ -1,0 +1,6 @@
+public interface IGameplayEventsInGumControllerListener
+{
+    void OnBalloonSuccess();
+    void OnBalloonInterrupted();
+    void OnBalloonBreak();
+}

@@ -1,0 +1,4 @@
+public interface IGameplayStateProvider
+{
+    GameplayState GetGameplayState();
+}

@@ -1,0 +1,4 @@
+public interface IGumStatsProvider
+{
+    GumStatsInfo GetGumStats();
+}

@@ -1,0 +1,7 @@
+public enum BubbleQualityUI
+{
+    Good,
+    Perfect,
+    Highscore,
+    Miss
+}

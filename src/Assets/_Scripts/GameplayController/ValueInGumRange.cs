@@ -1,0 +1,6 @@
+public enum ValueInGumRange
+{
+    TooSmall,
+    Inside,
+    TooBig
+}

@@ -1,0 +1,7 @@
+// How a player data value is stored (PlayerDataUtilities.GetTypeClass).
+public enum TypeClass
+{
+    Primitive,
+    PlayerDataSerializable,
+    JSONArray
+}

@@ -1,0 +1,6 @@
+public enum ShopGumState
+{
+    Locked,
+    Unlocked,
+    Selected
+}

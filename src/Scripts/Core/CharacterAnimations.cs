@@ -1,0 +1,7 @@
+public enum CharacterAnimations
+{
+    IdleMenu,
+    IdleGameplay,
+    Fail,
+    Blow
+}

@@ -1,0 +1,6 @@
+public interface IQuest
+{
+    void StartQuest(bool isNewQuest, IQuestManagerInQuest questManager);
+    void EndQuest();
+    IQuestUI GetQuestUI();
+}

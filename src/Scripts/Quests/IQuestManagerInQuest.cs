@@ -1,0 +1,5 @@
+public interface IQuestManagerInQuest
+{
+    void OnProgressChanged();
+    void OnRewardClaimed();
+}

@@ -1,0 +1,10 @@
+using System;
+
+public interface IQuestManagerInUI
+{
+    bool IsCooldownActive();
+    int GetCooldownInSeconds();
+    DateTime GetQuestsRegenerationTime();
+    IQuestUI GetQuestUI();
+    void SkipCooldown();
+}

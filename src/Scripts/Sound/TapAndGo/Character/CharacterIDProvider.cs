@@ -1,0 +1,4 @@
+public interface CharacterIDProvider
+{
+    int GetCharacterID();
+}

@@ -1,0 +1,7 @@
+public interface ShopUIEventsListener
+{
+    void OnGumInfoOpened();
+    void OnGumInfoClosed();
+    void OnGumRandomizeMachineOpen();
+    void OnGumRandomizeMachineClosed();
+}

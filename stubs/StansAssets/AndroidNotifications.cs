@@ -1,0 +1,67 @@
+// Stand-in for Stan's Assets' Android local notifications (no phone here): scheduled notifications are kept in a list and printed.
+using System.Collections.Generic;
+using SA.Common.Pattern;
+using UnityEngine;
+
+public class AndroidNotificationBuilder
+{
+    public int Id { get; private set; }
+    public string Title { get; private set; }
+    public string Message { get; private set; }
+    public int Time { get; private set; }
+    public bool ShowsIfAppIsForeground { get; private set; }
+    public string IconName { get; private set; }
+    public string LargeIcon { get; private set; }
+
+    public AndroidNotificationBuilder(int id, string title, string message, int time)
+    {
+        Id = id;
+        Title = title;
+        Message = message;
+        Time = time;
+    }
+
+    public void ShowIfAppIsForeground(bool show)
+    {
+        ShowsIfAppIsForeground = show;
+    }
+
+    public void SetIconName(string iconName)
+    {
+        IconName = iconName;
+    }
+
+    public void SetLargeIcon(string iconName)
+    {
+        LargeIcon = iconName;
+    }
+}
+
+public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
+{
+    private List<AndroidNotificationBuilder> scheduledNotifications = new List<AndroidNotificationBuilder>();
+
+    // What is scheduled now, for the host and tests.
+    public IReadOnlyList<AndroidNotificationBuilder> ScheduledNotifications
+    {
+        get { return scheduledNotifications; }
+    }
+
+    // The app was not opened from a notification here, so there is no id to load.
+    public void LocadAppLaunchNotificationId()
+    {
+        Debug.Log("AndroidNotificationManager: LocadAppLaunchNotificationId, the app was not launched from a notification");
+    }
+
+    public void CancelAllLocalNotifications()
+    {
+        scheduledNotifications.Clear();
+        Debug.Log("AndroidNotificationManager: CancelAllLocalNotifications");
+    }
+
+    public void ScheduleLocalNotification(AndroidNotificationBuilder builder)
+    {
+        scheduledNotifications.Add(builder);
+        Debug.Log("AndroidNotificationManager: ScheduleLocalNotification " + builder.Id + " in " + builder.Time + " s: " + builder.Title + " / " + builder.Message);
+    }
+}

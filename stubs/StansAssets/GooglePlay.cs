@@ -1,0 +1,33 @@
+// Stand-in for Stan's Assets' Google Play services (Google Play is not here): the connection object and the achievements calls, which are kept and printed.
+using System.Collections.Generic;
+using SA.Common.Pattern;
+using UnityEngine;
+
+public class GooglePlayConnection : Singleton<GooglePlayConnection>
+{
+}
+
+public class GooglePlayManager : Singleton<GooglePlayManager>
+{
+    private List<string> unlockedAchievementIds = new List<string>();
+
+    // What the game unlocked, for the host and tests.
+    public IReadOnlyList<string> UnlockedAchievementIds
+    {
+        get { return unlockedAchievementIds; }
+    }
+
+    public void ShowAchievementsUI()
+    {
+        Debug.Log("GooglePlayManager: ShowAchievementsUI");
+    }
+
+    public void UnlockAchievementById(string achievementId)
+    {
+        if (!unlockedAchievementIds.Contains(achievementId))
+        {
+            unlockedAchievementIds.Add(achievementId);
+        }
+        Debug.Log("GooglePlayManager: UnlockAchievementById " + achievementId);
+    }
+}

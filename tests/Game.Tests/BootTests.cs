@@ -1,0 +1,22 @@
+// Job "Boot": the DirectorScene loads the start, game and shop scenes behind the loading screen and the start screen shows.
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void FirstStartShowsTheStartScreen()
+    {
+        using (var game = new GameProcess())
+        {
+            string output = game.Run("wait 5", "screen", "quit");
+
+            Assert.Contains("[StartScene]", output);
+            Assert.Contains("[GameScene]", output);
+            Assert.Contains("[ShopScene]", output);
+            Assert.Contains("highscore: \"0\"", output);
+            Assert.Contains("gumImage: sprite DoubleFruit", output);
+            Assert.Contains("coinsText: \"0\"", output);
+            Assert.Contains("descriptionText: \"PLAY", output);
+        }
+    }
+}

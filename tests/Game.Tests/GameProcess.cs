@@ -1,0 +1,40 @@
+// Starts the game as a user would (the start program, `dotnet Host.dll`), types commands and returns what it printed.
+// Each run gets its own home folder, where the game keeps its saved data.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+public sealed class GameProcess : IDisposable
+{
+    public string Home { get; } = Path.Combine(Path.GetTempPath(), "bubblegumhero-test-" + Guid.NewGuid().ToString("N"));
+
+    public string Run(params string[] commands)
+    {
+        Directory.CreateDirectory(Home);
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = AppContext.BaseDirectory,
+        };
+        start.Environment["HOME"] = Home;
+        using (Process process = Process.Start(start))
+        {
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            string errors = process.StandardError.ReadToEndAsync().Result;
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output + errors;
+        }
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(Home))
+        {
+            Directory.Delete(Home, true);
+        }
+    }
+}
