@@ -15,6 +15,7 @@ public static partial class Scenes
         Player.RegisterScene("StartScene", StartScene);
         Player.RegisterScene("GameScene", GameScene);
         Player.RegisterScene("ShopScene", ShopScene);
+        Player.RegisterScene("CrossPromotionScene", CrossPromotionScene);
         Player.RegisterPrefab("SoundGroup", () => Build.Object("SoundGroup").AddComponent<AudioSource>().gameObject);
         Player.RegisterPrefab("InAppManager_UnityIAP", () => Build.Object("InAppManager_UnityIAP").AddComponent<InAppManager_UnityIAP>().gameObject);
         Player.RegisterPrefab("InAppManager_Dummy", () => Build.Object("InAppManager_Dummy").AddComponent<InAppManager_Dummy>().gameObject);
@@ -48,6 +49,7 @@ public static partial class Scenes
             "newQuestsNotificationText", "New quests are ready!");
         Build.Object("ExperimentsManager").AddComponent<FenleZa.ExperimentsManager>();
         Build.Object("PermissionRequester").AddComponent<PermissionRequester>();
+        Build.Add<CrossPromoAdsDownloader>(Build.Object("CrossPromoAdsDownloader"), "gameName", "BubblegumHero");
         Build.Add<AudioSource>(Build.Object("MicrophoneInput")).gameObject.AddComponent<MicrophoneInput>();
 
         GameObject canvas = Build.Object("DirectorCanvas");
@@ -98,6 +100,15 @@ public static partial class Scenes
         Build.Add<ScenesDirector>(director,
             "sceneLoader", Build.Add<SceneLoader>(director),
             "scenesLoadingScreen", Build.Child<ScenesLoadingScreen>(canvas, "ScenesLoadingScreen"));
+    }
+
+    private static void CrossPromotionScene()
+    {
+        GameObject canvas = Build.Object("CrossPromotionCanvas");
+        CrossPromotionManager crossPromotion = Build.Child<CrossPromotionManager>(canvas, "CrossPromotionManager");
+        Build.Child<FullScreenCrossPromotionManager>(canvas, "FullScreenAd", "customAdsManager", crossPromotion);
+        Build.Add<CrossPromotionSceneInitializer>(Build.Object("CrossPromotionSceneInitializer"),
+            "manager", Build.Child<CrossPromotionSceneManager>(canvas, "CrossPromotionSceneManager", "crossPromotionManager", crossPromotion));
     }
 
     private static QuestInstanceInfo Quest<T>(GameObject parent, int id, string json) where T : BaseQuest

@@ -10,28 +10,34 @@ public static partial class Scenes
         Build.Child<CoinsBarUI>(canvas, "CoinsBar");
         Build.Child<ExperienceBarUI>(canvas, "ExperienceBar");
 
-        QuitPopUp quitPopUp = Build.Child<QuitPopUp>(canvas, "QuitPopUp");
-        BackButtonSupport quitBack = BackButton(quitPopUp.gameObject, quitPopUp.OnButtonBack);
-        StartMenu startMenu = Build.Child<StartMenu>(canvas, "StartMenu", "quitPopUp", quitPopUp);
+        StartMenu startMenu = Build.Child<StartMenu>(canvas, "StartMenu");
         Build.Set(startMenu, "anim", Animator(startMenu.gameObject, ("Hide", 0.3f)),
             "tapToPlayAnim", Animator(Build.Object("TapToPlay", startMenu.gameObject), ("Show", 0.5f), ("Hide", 0.3f)));
-        Build.Set(BackButton(startMenu.gameObject, startMenu.OnBackButtonQuit), "overridingBackButtons", new[] { quitBack });
+        BackButton(startMenu.gameObject, startMenu.OnBackButtonQuit);
+        QuitPopUp quitPopUp = Build.Child<QuitPopUp>(canvas, "QuitPopUp");
+        Build.Set(BackButton(quitPopUp.gameObject, quitPopUp.OnButtonBack), "overrideAllBackButtons", true);
+        Build.Set(startMenu, "quitPopUp", quitPopUp);
 
-        QuestUIDrawer questDrawer = Build.Child<QuestUIDrawer>(canvas, "QuestPanel", "toggleImage", Toggle(canvas, "QuestContentToggle"));
-        Build.Set(questDrawer, "anim", Animator(questDrawer.gameObject),
+        QuestUIDrawer questDrawer = Build.Child<QuestUIDrawer>(canvas, "QuestPanel");
+        Build.Set(questDrawer, "anim", Animator(questDrawer.gameObject), "toggleImage", Toggle(questDrawer.gameObject, "QuestContentToggle"),
             "toggleCharacterIcons", new TMPro.TextMeshProUGUI[0], "toggleGumIcons", new TMPro.TextMeshProUGUI[0]);
 
+        VipPopUp vipPopUp = Build.Child<VipPopUp>(canvas, "VipPopUp");
+        SettingsPopUp settingsPopUp = Build.Child<SettingsPopUp>(canvas, "SettingsPopUp");
+        Build.Set(settingsPopUp,
+            "toggleMusic", Toggle(settingsPopUp.gameObject, "MusicToggle"),
+            "toggleSound", Toggle(settingsPopUp.gameObject, "SoundToggle"),
+            "toggleMicrophone", Toggle(settingsPopUp.gameObject, "MicrophoneToggle"));
         StartSceneManager manager = Build.Child<StartSceneManager>(canvas, "StartSceneManager",
             "startMenu", startMenu,
             "questDrawer", questDrawer,
-            "vipPopUp", Build.Child<VipPopUp>(canvas, "VipPopUp"),
-            "settingsPopUp", Build.Child<SettingsPopUp>(canvas, "SettingsPopUp",
-                "toggleMusic", Toggle(canvas, "MusicToggle"),
-                "toggleSound", Toggle(canvas, "SoundToggle"),
-                "toggleMicrophone", Toggle(canvas, "MicrophoneToggle")),
+            "vipPopUp", vipPopUp,
+            "settingsPopUp", settingsPopUp,
             "canvas", canvas);
         Build.Set(manager, "premiumShopPopUp", Build.Child<PremiumShopPopUp>(canvas, "PremiumShopPopUp", "startSceneManager", manager));
         Build.Add<StartSceneInitializer>(Build.Object("StartSceneInitializer"), "manager", manager);
+        quitPopUp.gameObject.SetActive(false);
+        vipPopUp.gameObject.SetActive(false);
     }
 
     private static ToggleImage Toggle(GameObject parent, string name)

@@ -15,10 +15,8 @@ namespace UnityEngine
             get { return RuntimePlatform.Android; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
+        // A phone build; only a test sets it, to run the game's editor-only checks.
+        public static bool isEditor { get; set; }
 
         public static string identifier
         {

@@ -76,6 +76,10 @@ namespace UnityEngine
         {
             return new AudioClip("Microphone", lengthSec) { isMicrophone = true };
         }
+
+        public static void End(string deviceName)
+        {
+        }
     }
 }
 

@@ -143,9 +143,10 @@ namespace UnityEngine
 
         static void CallOnActive(string message)
         {
-            foreach (MonoBehaviour behaviour in behaviours.ToArray())
+            // A script switched on during this pass gets its call from the next frame on.
+            foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => behaviour.started && behaviour.enabledCalled).ToArray())
             {
-                if (behaviour.started && behaviour.enabledCalled && !behaviour.isDestroyed && Lifecycle.HasMethod(behaviour, message))
+                if (behaviour.enabledCalled && !behaviour.isDestroyed && Lifecycle.HasMethod(behaviour, message))
                 {
                     Lifecycle.Call(behaviour, message, null, false);
                 }

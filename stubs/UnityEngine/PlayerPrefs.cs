@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.PlayerPrefs (the Unity engine is not here): typed key/value settings kept in a JSON file under Application.persistentDataPath, read at first use, written on Save and on quit.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -84,7 +85,7 @@ namespace UnityEngine
         {
             if (store == null) return;
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
         }
     }
 }

@@ -199,10 +199,15 @@ public class MicrophoneInput : MonoBehaviour
 
     void WorkStart()
     {
+        audioSource.clip = Microphone.Start(null, true, 1, 44100);
+        audioSource.loop = true;
+        audioSource.Play();
     }
 
     void WorkStop()
     {
+        audioSource.Stop();
+        Microphone.End(null);
     }
 
     void OnApplicationPause(bool pause)
