@@ -20,7 +20,7 @@ public static partial class Scenes
         Player.RegisterPrefab("InAppManager_UnityIAP", () => Build.Object("InAppManager_UnityIAP").AddComponent<InAppManager_UnityIAP>().gameObject);
         Player.RegisterPrefab("InAppManager_Dummy", () => Build.Object("InAppManager_Dummy").AddComponent<InAppManager_Dummy>().gameObject);
         Player.RegisterPrefab("InAppLoading", () => Build.Object("InAppLoading"));
-        Player.RegisterPrefab("InAppResultPopup", () => Build.Object("InAppResultPopup").AddComponent<InAppResultPopupUI>().gameObject);
+        Player.RegisterPrefab("InAppResultPopup", InAppResultPopup);
         RegisterGamePrefabs();
         RegisterShopPrefabs();
     }
@@ -100,6 +100,15 @@ public static partial class Scenes
         Build.Add<ScenesDirector>(director,
             "sceneLoader", Build.Add<SceneLoader>(director),
             "scenesLoadingScreen", Build.Child<ScenesLoadingScreen>(canvas, "ScenesLoadingScreen"));
+    }
+
+    private static GameObject InAppResultPopup()
+    {
+        GameObject popup = Build.Object("InAppResultPopup");
+        Build.Add<InAppResultPopupUI>(popup,
+            "successObjects", new List<GameObject> { Build.Object("ThankYou", popup) },
+            "failureObjects", new List<GameObject> { Build.Object("Sorry", popup) });
+        return popup;
     }
 
     private static void CrossPromotionScene()

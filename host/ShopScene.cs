@@ -12,8 +12,40 @@ public static partial class Scenes
     {
         GameObject canvas = Build.Object("ShopCanvas");
         ShopSceneManager manager = Build.Child<ShopSceneManager>(canvas, "ShopSceneManager");
-        // The shop's back key comes first so that, on the frame a popup takes the key, the shop still sees that popup open.
+        // The shop's back key comes before the popups' so that, on the frame a popup takes the key, the shop still sees that popup open.
         BackButtonSupport shopBack = Build.Add<BackButtonSupport>(canvas);
+
+        GameObject tabBar = Build.Object("ShopTabs", canvas);
+        ShopTabs tabs = Build.Add<ShopTabs>(tabBar, "shopSceneMananger", manager,
+            "titles", new[]
+            {
+                Build.Child<TextMeshProUGUI>(tabBar, "GumsTitle", "m_Text", "GUMS"),
+                Build.Child<TextMeshProUGUI>(tabBar, "CharactersTitle", "m_Text", "CHARACTERS"),
+                Build.Child<TextMeshProUGUI>(tabBar, "WorldsTitle", "m_Text", "WORLDS"),
+            },
+            "tabPositions", new[] { -360f, 0f, 360f });
+
+        // The tabs' contents in the order the code counts them: 0 gums, 1 characters, 2 worlds.
+        ShopContentGums contentGums = Build.Child<ShopContentGums>(canvas, "GumsContent");
+        ShopContentCharacters contentCharacters = Build.Child<ShopContentCharacters>(canvas, "CharactersContent");
+        ShopContentWorlds contentWorlds = Build.Child<ShopContentWorlds>(canvas, "WorldsContent");
+
+        // The editor's ShopDataLoader put one pack per world into each tab.
+        Build.Add<ShopDataLoader>(canvas,
+            "gumPackPrefab", Resources.Load<ShopGumPack>("ShopGumPack"),
+            "characterPackPrefab", Resources.Load<ShopCharacterPack>("ShopCharacterPack"),
+            "worldPrefab", Resources.Load<ShopWorld>("ShopWorld"),
+            "gumPacksParent", Build.Object("GumPacks", contentGums.gameObject).transform,
+            "charaterPacksParent", Build.Object("CharacterPacks", contentCharacters.gameObject).transform,
+            "worldPacksParent", Build.Object("WorldPacks", contentWorlds.gameObject).transform,
+            "contentGums", contentGums,
+            "contentCharacters", contentCharacters,
+            "contentWorlds", contentWorlds).LoadShopData();
+
+        Button backButton = Build.Child<Button>(canvas, "BackButton");
+        backButton.onClick.AddListener(manager.OnBackButtonClicked);
+        Button homeButton = Build.Child<Button>(canvas, "HomeButton");
+        homeButton.onClick.AddListener(manager.OnBackButtonClicked);
 
         // Popups, hidden until the shop shows them.
         ShopGumInfoPopUp gumInfoPopUp = Build.Add<ShopGumInfoPopUp>(Build.Object("ShopGumInfoPopUp", canvas, false));
@@ -31,6 +63,7 @@ public static partial class Scenes
         Button fadeButton = Build.Child<Button>(randomizer.gameObject, "FadeButton");
         fadeButton.onClick.AddListener(randomizer.OnButtonClose);
         Build.Set(randomizer,
+            "contentGums", contentGums,
             "anim", Animator(randomizer.gameObject, ("Randomize", 6f)),
             "normalPriceText", Build.Child<TextMeshProUGUI>(randomizer.gameObject, "NormalPrice"),
             "normalButton", Build.Child<ButtonStateController>(randomizer.gameObject, "NormalButton"),
@@ -39,12 +72,15 @@ public static partial class Scenes
             "rewardBallColors", new List<Color> { Color.red, Color.green, new Color(0f, 0f, 1f), new Color(1f, 0.92f, 0.016f) },
             "fadeButton", fadeButton);
         BackButtonSupport randomizerBack = Build.Add<BackButtonSupport>(randomizer.gameObject, "button", fadeButton, "overridingBackButtons", new BackButtonSupport[0]);
+        Build.Set(contentGums, "gumInfoPopUp", gumInfoPopUp, "gumRandomizerPopUp", randomizer);
 
         GameObject unlockAnim = Build.Object("CharacterUnlockAnim", canvas, false);
         // The unlock clip plays the sound and ends with the event that hides it.
-        Animator(unlockAnim).AddState("Unlock", 2.5f, (0.5f, "PlayUnlockAnimationSound"), (2.5f, "Hide"));
-        CharacterUnlockAnim characterUnlockAnim = Build.Add<CharacterUnlockAnim>(unlockAnim,
-            "spineCharacterModel", Build.Child<ShopSpineCharacter>(unlockAnim, "SpineCharacter"));
+        Animator unlockAnimator = Animator(unlockAnim);
+        unlockAnimator.AddState("Unlock", 2.5f, (0.5f, "PlayUnlockAnimationSound"), (2.5f, "Hide"));
+        unlockAnimator.entryState = "Unlock";
+        Build.Set(contentCharacters, "characterUnlockAnim", Build.Add<CharacterUnlockAnim>(unlockAnim,
+            "spineCharacterModel", Build.Child<ShopSpineCharacter>(unlockAnim, "SpineCharacter")));
 
         VipPopUp vipPopUp = Build.Add<VipPopUp>(Build.Object("VipPopUp", canvas, false), "shopSceneManager", manager);
         BackButtonSupport vipBack = BackButton(vipPopUp.gameObject, vipPopUp.OnButtonClose);
@@ -57,39 +93,6 @@ public static partial class Scenes
                 "objectsToEnableWhenUnavailable", new List<GameObject> { Build.Object("Bought", item) });
         }
         BackButtonSupport premiumBack = BackButton(premiumShopPopUp.gameObject, premiumShopPopUp.OnButtonClose);
-
-        // The tabs in the order the code counts them: 0 gums, 1 characters, 2 worlds.
-        ShopContentGums contentGums = Build.Child<ShopContentGums>(canvas, "GumsContent", "gumInfoPopUp", gumInfoPopUp, "gumRandomizerPopUp", randomizer);
-        Build.Set(randomizer, "contentGums", contentGums);
-        ShopContentCharacters contentCharacters = Build.Child<ShopContentCharacters>(canvas, "CharactersContent", "characterUnlockAnim", characterUnlockAnim);
-        ShopContentWorlds contentWorlds = Build.Child<ShopContentWorlds>(canvas, "WorldsContent");
-
-        // The editor's ShopDataLoader put one pack per world into each tab.
-        Build.Add<ShopDataLoader>(canvas,
-            "gumPackPrefab", Resources.Load<ShopGumPack>("ShopGumPack"),
-            "characterPackPrefab", Resources.Load<ShopCharacterPack>("ShopCharacterPack"),
-            "worldPrefab", Resources.Load<ShopWorld>("ShopWorld"),
-            "gumPacksParent", Build.Object("GumPacks", contentGums.gameObject).transform,
-            "charaterPacksParent", Build.Object("CharacterPacks", contentCharacters.gameObject).transform,
-            "worldPacksParent", Build.Object("WorldPacks", contentWorlds.gameObject).transform,
-            "contentGums", contentGums,
-            "contentCharacters", contentCharacters,
-            "contentWorlds", contentWorlds).LoadShopData();
-
-        GameObject tabBar = Build.Object("ShopTabs", canvas);
-        ShopTabs tabs = Build.Add<ShopTabs>(tabBar, "shopSceneMananger", manager,
-            "titles", new[]
-            {
-                Build.Child<TextMeshProUGUI>(tabBar, "GumsTitle", "m_Text", "GUMS"),
-                Build.Child<TextMeshProUGUI>(tabBar, "CharactersTitle", "m_Text", "CHARACTERS"),
-                Build.Child<TextMeshProUGUI>(tabBar, "WorldsTitle", "m_Text", "WORLDS"),
-            },
-            "tabPositions", new[] { -360f, 0f, 360f });
-
-        Button backButton = Build.Child<Button>(canvas, "BackButton");
-        backButton.onClick.AddListener(manager.OnBackButtonClicked);
-        Button homeButton = Build.Child<Button>(canvas, "HomeButton");
-        homeButton.onClick.AddListener(manager.OnBackButtonClicked);
         Build.Set(shopBack, "button", backButton, "overridingBackButtons", new[] { gumInfoBack, randomizerBack, vipBack, premiumBack });
 
         Build.Set(manager,
@@ -132,15 +135,13 @@ public static partial class Scenes
             {
                 gums[i] = ShopGumSlot(pack, "Gum" + i);
             }
-            Build.Add<ShopGumPack>(pack, "gums", gums);
-            ShopLockedInfo(pack.GetComponent<ShopGumPack>());
+            ShopLockedInfo(Build.Add<ShopGumPack>(pack, "gums", gums));
             return pack;
         });
         Player.RegisterPrefab("ShopCharacterPack", () =>
         {
             GameObject pack = Build.Object("ShopCharacterPack");
-            Build.Add<ShopCharacterPack>(pack, "characters", new[] { ShopCharacterSlot(pack, "Character0"), ShopCharacterSlot(pack, "Character1"), ShopCharacterSlot(pack, "Character2") });
-            ShopLockedInfo(pack.GetComponent<ShopCharacterPack>());
+            ShopLockedInfo(Build.Add<ShopCharacterPack>(pack, "characters", new[] { ShopCharacterSlot(pack, "Character0"), ShopCharacterSlot(pack, "Character1"), ShopCharacterSlot(pack, "Character2") }));
             return pack;
         });
         Player.RegisterPrefab("ShopWorld", () =>
@@ -151,9 +152,8 @@ public static partial class Scenes
             {
                 gums[i] = ShopGumSlot(world, "Gum" + i);
             }
-            Build.Add<ShopWorld>(world, "characters", new[] { ShopCharacterSlot(world, "Character0"), ShopCharacterSlot(world, "Character1"), ShopCharacterSlot(world, "Character2") },
-                "gums", gums);
-            ShopLockedInfo(world.GetComponent<ShopWorld>());
+            ShopLockedInfo(Build.Add<ShopWorld>(world, "characters", new[] { ShopCharacterSlot(world, "Character0"), ShopCharacterSlot(world, "Character1"), ShopCharacterSlot(world, "Character2") },
+                "gums", gums));
             return world;
         });
 

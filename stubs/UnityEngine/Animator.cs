@@ -24,6 +24,14 @@ namespace UnityEngine
 
         public string currentState { get; private set; }
 
+        // The state the controller enters whenever its GameObject is switched on (the host names it; none by default).
+        public string entryState { get; set; }
+
+        internal void Enter()
+        {
+            if (entryState != null) Play(entryState);
+        }
+
         public void AddState(string stateName, float length, params (float time, string method)[] events)
         {
             List<(float time, string method)> sorted = new List<(float time, string method)>(events);

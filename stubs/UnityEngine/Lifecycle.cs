@@ -90,6 +90,7 @@ namespace UnityEngine
         internal static void Activate(GameObject gameObject)
         {
             if (!IsLive(gameObject)) return;
+            foreach (Animator animator in gameObject.GetComponents<Animator>()) animator.Enter();
             foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
             {
                 if (gameObject.activeInHierarchy) Wake(behaviour);

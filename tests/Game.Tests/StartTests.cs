@@ -1,0 +1,57 @@
+// Jobs of the start: player data and settings kept between runs, sound and music, the back key and quitting.
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void SettingsAndPlayerDataLastAfterQuitAndANewStart()
+    {
+        using (var game = new GameProcess())
+        {
+            string first = game.Run("wait 5", "tap StartSceneManager.OnSettingsButtonClicked",
+                "tap SettingsPopUp.OnButtonToggleMusic", "tap SettingsPopUp.OnButtonToggleSounds", "screen", "quit");
+            Assert.Matches("MusicToggle\\s+img: sprite ToggleOff", first);
+            Assert.Matches("SoundToggle\\s+img: sprite ToggleOff", first);
+            Assert.DoesNotContain("CrossPromo: url error", first);
+
+            string second = game.Run("wait 5", "tap StartSceneManager.OnSettingsButtonClicked", "screen", "quit");
+
+            // A returning player: the cross-promotion scene is tried first (its server is not running here).
+            Assert.Contains("CrossPromo: url error", second);
+            Assert.Matches("MusicToggle\\s+img: sprite ToggleOff", second);
+            Assert.Matches("SoundToggle\\s+img: sprite ToggleOff", second);
+            Assert.Matches("playing \\w+ \\(muted\\)", second);
+            // The saved quest is resumed, not a new onboarding quest started.
+            Assert.Contains("descriptionText: \"PLAY", second);
+        }
+    }
+
+    [Fact]
+    public void MusicGoesQuietWhileAnAdPlays()
+    {
+        using (var game = new GameProcess())
+        {
+            string output = game.Run("wait 5", "screen", "tap QuestUIDrawer.OnSkipQuestButtonClicked", "wait 1", "screen", "wait 2", "screen", "quit");
+            string[] screens = Regex.Split(output, "\\[DirectorScene\\]");
+
+            Assert.DoesNotContain("(muted)", screens[1]);
+            Assert.Contains("(muted)", screens[2]);
+            Assert.DoesNotContain("(muted)", screens[3]);
+        }
+    }
+
+    [Fact]
+    public void BackKeyOpensTheQuitPopUpAndQuittingEndsTheGame()
+    {
+        using (var game = new GameProcess())
+        {
+            string output = game.Run("wait 5", "back", "tap QuitPopUp.OnButtonBack", "back", "tap QuitPopUp.OnButtonQuit", "screen");
+
+            Assert.Equal(2, Regex.Matches(output, "BackButtonClick. Scene: StartScene  Object: StartMenu").Count);
+            Assert.Contains("ok, QuitPopUp.OnButtonBack", output);
+            Assert.Contains("OnButtonQuit", output);
+            Assert.DoesNotContain("[StartScene]", output);
+        }
+    }
+}
