@@ -19,4 +19,20 @@ public class BootTests
             Assert.Contains("descriptionText: \"PLAY", output);
         }
     }
+
+    [Fact]
+    public void LoadingScreenWaitsForTheThreeScenesThenHides()
+    {
+        using (var game = new GameProcess())
+        {
+            string loading = game.Run("wait 0.05", "screen", "quit");
+            Assert.Contains("loadingScreen", loading);
+            Assert.Matches("progressBar: fill 0\\.[0-9]+", loading);
+            Assert.DoesNotContain("[StartScene]", loading);
+
+            string loaded = game.Run("wait 2", "screen", "quit");
+            Assert.DoesNotContain("loadingScreen", loaded);
+            Assert.Contains("[StartScene]", loaded);
+        }
+    }
 }

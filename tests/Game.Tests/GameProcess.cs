@@ -30,6 +30,14 @@ public sealed class GameProcess : IDisposable
         }
     }
 
+    /// <summary>Saved data as an earlier run would have left it: PlayerPrefs ints and strings.</summary>
+    public void Save(string ints, string strings)
+    {
+        string folder = Path.Combine(Home, ".bubblegumhero");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "PlayerPrefs.json"), "{\"ints\":{" + ints + "},\"floats\":{},\"strings\":{" + strings + "}}");
+    }
+
     public void Dispose()
     {
         if (Directory.Exists(Home))

@@ -54,4 +54,31 @@ public class StartTests
             Assert.DoesNotContain("[StartScene]", output);
         }
     }
+
+    [Fact]
+    public void ReturningPlayerWithNoAdsSkipsTheCrossPromotion()
+    {
+        using (var game = new GameProcess())
+        {
+            game.Save("\"APP_RUN_TIMES\":3", "\"CLOUD_DATA\":\"{\\\"IAPPS_BOUGHT_KEY\\\":[\\\"0\\\"]}\"");
+            string output = game.Run("wait 5", "screen", "quit");
+
+            Assert.DoesNotContain("CrossPromo", output.Substring(0, output.IndexOf("[DirectorScene]")));
+            Assert.Contains("[StartScene]", output);
+        }
+    }
+
+    [Fact]
+    public void UnreadableSavedDataStartsANewPlayer()
+    {
+        using (var game = new GameProcess())
+        {
+            game.Save("", "\"CLOUD_DATA\":\"{not json\"");
+            string output = game.Run("wait 5", "screen", "quit");
+
+            Assert.Contains("Cannot deserialize data", output);
+            Assert.Contains("coinsText: \"0\"", output);
+            Assert.Contains("gumImage: sprite DoubleFruit", output);
+        }
+    }
 }
