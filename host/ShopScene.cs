@@ -130,12 +130,7 @@ public static partial class Scenes
         Player.RegisterPrefab("ShopGumPack", () =>
         {
             GameObject pack = Build.Object("ShopGumPack");
-            var gums = new ShopGum[6];
-            for (int i = 0; i < gums.Length; i++)
-            {
-                gums[i] = ShopGumSlot(pack, "Gum" + i);
-            }
-            ShopLockedInfo(Build.Add<ShopGumPack>(pack, "gums", gums));
+            ShopLockedInfo(Build.Add<ShopGumPack>(pack, "gums", ShopGumSlots(pack)));
             return pack;
         });
         Player.RegisterPrefab("ShopCharacterPack", () =>
@@ -147,13 +142,8 @@ public static partial class Scenes
         Player.RegisterPrefab("ShopWorld", () =>
         {
             GameObject world = Build.Object("ShopWorld");
-            var gums = new ShopGum[6];
-            for (int i = 0; i < gums.Length; i++)
-            {
-                gums[i] = ShopGumSlot(world, "Gum" + i);
-            }
             ShopLockedInfo(Build.Add<ShopWorld>(world, "characters", new[] { ShopCharacterSlot(world, "Character0"), ShopCharacterSlot(world, "Character1"), ShopCharacterSlot(world, "Character2") },
-                "gums", gums));
+                "gums", ShopGumSlots(world)));
             return world;
         });
 
@@ -163,20 +153,21 @@ public static partial class Scenes
             string path = "CharactersCanvas/Character" + characterName;
             Player.RegisterPrefab(path, () =>
             {
-                AtlasAssetBase atlas = ScriptableObject.CreateInstance<AtlasAssetBase>();
-                atlas.materials = new[] { Resources.Load<Material>(path) };
-                SkeletonDataAsset skeletonData = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-                skeletonData.atlasAssets = new[] { atlas };
-                SkeletonGraphic skeleton = Build.Add<SkeletonGraphic>(Build.Object("Character" + characterName), "skeletonDataAsset", skeletonData);
+                SkeletonGraphic skeleton = Build.Add<SkeletonGraphic>(Build.Object("Character" + characterName), "skeletonDataAsset", SkeletonData("Character" + characterName));
                 skeleton.SetAnimationLength("idle_menu", 2f);
                 return skeleton.gameObject;
             });
         }
     }
 
-    private static ShopGum ShopGumSlot(GameObject parent, string name)
+    private static ShopGum[] ShopGumSlots(GameObject parent)
     {
-        return Build.Child<ShopGum>(parent, name, "spriteLocked", Resources.Load<Sprite>("Shop/GumLocked"));
+        var gums = new ShopGum[6];
+        for (int i = 0; i < gums.Length; i++)
+        {
+            gums[i] = Build.Child<ShopGum>(parent, "Gum" + i, "spriteLocked", Resources.Load<Sprite>("Shop/GumLocked"));
+        }
+        return gums;
     }
 
     private static ShopCharacter ShopCharacterSlot(GameObject parent, string name)
