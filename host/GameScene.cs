@@ -41,7 +41,7 @@ public static partial class Scenes
         Build.Set(coinsUI, "coinAnim", Animator(Build.Object("CoinIcon", coinsUI.gameObject), ("Bump", 0.3f)),
             "flyingCoins", Build.Child<FlyingCoinsUI>(canvas, "FlyingCoins",
                 "coinsUI", coinsUI,
-                "coinsPool", Enumerable.Range(0, 10).Select(i => Build.Object("FlyingCoin" + i, canvas, false).AddComponent<Image>()).ToArray()));
+                "coinsPool", CoinsPool(canvas)));
         GameObject qualityInfo = Build.Object("BubbleQualityInfo", canvas);
         BubbleQualityInfoUI qualityInfoUI = Build.Add<BubbleQualityInfoUI>(qualityInfo,
             "good", Enumerable.Range(0, 3).Select(i => Build.Object("Good" + i, qualityInfo)).ToList(),

@@ -88,7 +88,8 @@ public static partial class Scenes
         GameObject freeGift = Build.Object("FreeGift", canvas);
         GiftPopUp giftPopUp = Build.Child<GiftPopUp>(canvas, "GiftPopUp");
         Build.Set(giftPopUp, "freeGift", Build.Add<FreeGift>(freeGift, "giftPopUp", giftPopUp),
-            "openGiftAnim", Animator(giftPopUp.gameObject, ("Open", 1.5f)));
+            "openGiftAnim", Animator(giftPopUp.gameObject, ("Open", 1.5f)),
+            "flyingCoins", Build.Child<FlyingCoinsUI>(giftPopUp.gameObject, "FlyingCoins", "coinsPool", CoinsPool(giftPopUp.gameObject)));
 
         GameObject sound = Build.Object("SoundManager");
         Build.Add<SoundManager>(sound, "player", Build.Add<SoundPlayer>(Build.Object("SoundPlayer", sound),
@@ -138,6 +139,12 @@ public static partial class Scenes
             groups.Add(Build.Value<SoundPlayer.SoundGroup>("{\"type\":" + (int)type + ",\"isMusic\":" + (isMusic ? "true" : "false") + ",\"allowOverlapping\":" + (isMusic ? "false" : "true") + ",\"volume\":0.5}"));
         }
         return groups;
+    }
+
+    /// <summary>The images FlyingCoinsUI flies, hidden until used.</summary>
+    private static UnityEngine.UI.Image[] CoinsPool(GameObject parent)
+    {
+        return Enumerable.Range(0, 10).Select(i => Build.Object("FlyingCoin" + i, parent, false).AddComponent<UnityEngine.UI.Image>()).ToArray();
     }
 
     /// <summary>An Animator with the states its scripts play, each lasting its length, with the methods its clips call.</summary>

@@ -81,4 +81,20 @@ public class StartTests
             Assert.Contains("gumImage: sprite DoubleFruit", output);
         }
     }
+
+    [Fact]
+    public void DailyGiftCoinsAreKeptAfterANewStart()
+    {
+        using (var game = new GameProcess())
+        {
+            game.Save("", "\"CLOUD_DATA\":\"{\\\"LAST_TIME_FREE_GIFT_COLLECTED_KEY\\\":\\\"2020-01-01T00:00:00.0000000Z\\\"}\"");
+            string first = game.Run("wait 5", "tap GiftPopUp.OnButtonClaimClicked", "wait 3", "screen", "quit");
+            Assert.Contains("coinsText: \"20 <color=white>COINS</color>\"", first);
+            Assert.Matches("CoinsBar\\s+coinsText: \"20\"", first);
+
+            string second = game.Run("wait 5", "screen", "quit");
+            Assert.Matches("CoinsBar\\s+coinsText: \"20\"", second);
+            Assert.DoesNotContain("GiftPopUp", second);
+        }
+    }
 }
