@@ -16,6 +16,9 @@ public static partial class Scenes
         Player.RegisterScene("GameScene", GameScene);
         Player.RegisterScene("ShopScene", ShopScene);
         Player.RegisterScene("CrossPromotionScene", CrossPromotionScene);
+        Player.RegisterScene("ContinueScene", ContinueScene);
+        Player.RegisterScene("ResultScene", ResultScene);
+        Player.RegisterScene("OfferScene", OfferScene);
         Player.RegisterPrefab("SoundGroup", () => Build.Object("SoundGroup").AddComponent<AudioSource>().gameObject);
         Player.RegisterPrefab("InAppManager_UnityIAP", () => Build.Object("InAppManager_UnityIAP").AddComponent<InAppManager_UnityIAP>().gameObject);
         Player.RegisterPrefab("InAppManager_Dummy", () => Build.Object("InAppManager_Dummy").AddComponent<InAppManager_Dummy>().gameObject);
@@ -23,6 +26,7 @@ public static partial class Scenes
         Player.RegisterPrefab("InAppResultPopup", InAppResultPopup);
         RegisterGamePrefabs();
         RegisterShopPrefabs();
+        RegisterOfferPrefabs();
     }
 
     private static void DirectorScene()

@@ -74,13 +74,7 @@ public static partial class Scenes
         BackButtonSupport randomizerBack = Build.Add<BackButtonSupport>(randomizer.gameObject, "button", fadeButton, "overridingBackButtons", new BackButtonSupport[0]);
         Build.Set(contentGums, "gumInfoPopUp", gumInfoPopUp, "gumRandomizerPopUp", randomizer);
 
-        GameObject unlockAnim = Build.Object("CharacterUnlockAnim", canvas, false);
-        // The unlock clip plays the sound and ends with the event that hides it.
-        Animator unlockAnimator = Animator(unlockAnim);
-        unlockAnimator.AddState("Unlock", 2.5f, (0.5f, "PlayUnlockAnimationSound"), (2.5f, "Hide"));
-        unlockAnimator.entryState = "Unlock";
-        Build.Set(contentCharacters, "characterUnlockAnim", Build.Add<CharacterUnlockAnim>(unlockAnim,
-            "spineCharacterModel", Build.Child<ShopSpineCharacter>(unlockAnim, "SpineCharacter")));
+        Build.Set(contentCharacters, "characterUnlockAnim", CharacterUnlockAnim(Build.Object("CharacterUnlockAnim", canvas, false)));
 
         VipPopUp vipPopUp = Build.Add<VipPopUp>(Build.Object("VipPopUp", canvas, false), "shopSceneManager", manager);
         BackButtonSupport vipBack = BackButton(vipPopUp.gameObject, vipPopUp.OnButtonClose);

@@ -19,7 +19,10 @@ public static partial class Scenes
         Build.Set(startMenu, "quitPopUp", quitPopUp);
 
         QuestUIDrawer questDrawer = Build.Child<QuestUIDrawer>(canvas, "QuestPanel");
-        Build.Set(questDrawer, "anim", Animator(questDrawer.gameObject), "toggleImage", Toggle(questDrawer.gameObject, "QuestContentToggle"),
+        // The completed quest's clip plays its sound, then fills the bar and claims the reward.
+        Animator questAnimator = Animator(questDrawer.gameObject);
+        questAnimator.AddState("IsCompleted", 1f, (0.3f, "PlayQuestCompletedSound"), (1f, "AnimSetProgress"));
+        Build.Set(questDrawer, "anim", questAnimator, "toggleImage", Toggle(questDrawer.gameObject, "QuestContentToggle"),
             "toggleCharacterIcons", new TMPro.TextMeshProUGUI[0], "toggleGumIcons", new TMPro.TextMeshProUGUI[0]);
 
         VipPopUp vipPopUp = Build.Child<VipPopUp>(canvas, "VipPopUp");
