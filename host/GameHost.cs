@@ -24,6 +24,7 @@ public class GameHost
 
     public void Start()
     {
+        LocalServer.Start();
         Scenes.Register();
         SceneManager.LoadScene("DirectorScene");
         Player.Frame();

@@ -120,7 +120,7 @@ public static partial class Scenes
     {
         GameObject canvas = Build.Object("CrossPromotionCanvas");
         CrossPromotionManager crossPromotion = Build.Child<CrossPromotionManager>(canvas, "CrossPromotionManager");
-        Build.Child<FullScreenCrossPromotionManager>(canvas, "FullScreenAd", "customAdsManager", crossPromotion);
+        Build.Child<FullScreenCrossPromotionManager>(canvas, "FullScreenAd", "customAdsManager", crossPromotion).gameObject.AddComponent<CanvasGroup>();
         Build.Add<CrossPromotionSceneInitializer>(Build.Object("CrossPromotionSceneInitializer"),
             "manager", Build.Child<CrossPromotionSceneManager>(canvas, "CrossPromotionSceneManager", "crossPromotionManager", crossPromotion));
     }

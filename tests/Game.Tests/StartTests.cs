@@ -13,12 +13,12 @@ public class StartTests
                 "tap SettingsPopUp.OnButtonToggleMusic", "tap SettingsPopUp.OnButtonToggleSounds", "screen", "quit");
             Assert.Matches("MusicToggle\\s+img: sprite ToggleOff", first);
             Assert.Matches("SoundToggle\\s+img: sprite ToggleOff", first);
-            Assert.DoesNotContain("CrossPromo: url error", first);
+            Assert.DoesNotContain("CrossPromo saving file", first);
 
             string second = game.Run("wait 5", "tap StartSceneManager.OnSettingsButtonClicked", "screen", "quit");
 
-            // A returning player: the cross-promotion scene is tried first (its server is not running here).
-            Assert.Contains("CrossPromo: url error", second);
+            // A returning player: the cross-promotion scene comes first and fetches its ads.
+            Assert.Contains("CrossPromo saving file", second);
             Assert.Matches("MusicToggle\\s+img: sprite ToggleOff", second);
             Assert.Matches("SoundToggle\\s+img: sprite ToggleOff", second);
             Assert.Matches("playing \\w+ \\(muted\\)", second);

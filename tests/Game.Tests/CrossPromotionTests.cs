@@ -1,0 +1,40 @@
+// Jobs of the studio's servers (served here by the start program's local server): the cross-promotion ad is downloaded
+// on one run and shown on the next, and the queued analytics events are uploaded.
+using System.Linq;
+using Xunit;
+
+public class CrossPromotionTests
+{
+    [Fact]
+    public void ReturningPlayerDownloadsTheAdThenSeesItAndItsTapOpensTheStorePage()
+    {
+        using (var game = new GameProcess())
+        {
+            game.Save("\"APP_RUN_TIMES\":1", "");
+            string download = game.Run("wait 5", "quit");
+            Assert.Contains("CrossPromo saving file : FullScreenBalloonTower.jpg", download);
+            Assert.Contains("CrossPromo saving file : FullScreenGumRacer.jpg", download);
+
+            string output = game.Run("wait 1", "screen", "tap FullScreenCrossPromotionManager.StartGameOrStore", "wait 5", "screen", "quit");
+            string[] screens = output.Split("[DirectorScene]");
+
+            Assert.Matches("FullScreenAd\\s+adsImage: sprite", screens[1]);
+            Assert.Contains("OpenURL: market://details?id=com.telrenex.", output);
+            Assert.DoesNotContain("[CrossPromotionScene]", screens[2]);
+            Assert.Contains("[StartScene]", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void QueuedAnalyticsEventsOverTheThresholdAreUploaded()
+    {
+        using (var game = new GameProcess())
+        {
+            // 21 events queued by an earlier run: more than MA_SendEventsThreshold (20).
+            game.Save("", "\"MICRO_ANALYTICS_EVENTS_PREFS_KEY\":\"" + string.Join(";", Enumerable.Range(1, 21).Select(i => "event" + i + "={}")) + "\"");
+            string output = game.Run("wait 1", "quit");
+
+            Assert.Contains("MicroAnalytics. OnEventsSuccessfulyUploaded. Count: 21", output);
+        }
+    }
+}
