@@ -34,4 +34,19 @@ public class GameplayTests
             Assert.Contains("Perfect0", output);
         }
     }
+
+    [Fact]
+    public void FirstRunTutorialRetriesAMissAndCountsAGoodBubble()
+    {
+        using (var game = new GameProcess())
+        {
+            string output = game.Run("wait 5", "hold", "wait 0.1", "release", "wait 1", "screen", "hold", "wait 1.2", "release", "wait 1", "screen", "quit");
+            string[] screens = output.Split("[DirectorScene]");
+
+            Assert.Contains("Text: \"TOO small\"", screens[1]);
+            Assert.Contains("scoreText: \"0\"", screens[1]);
+            Assert.Contains("scoreText: \"1\"", screens[2]);
+            Assert.DoesNotContain("[ContinueScene]", output);
+        }
+    }
 }
