@@ -21,14 +21,10 @@ namespace UnityEngine.Purchasing {
     }
 
     public enum PurchaseProcessingResult {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum InitializationFailureReason {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public enum AppleStorePromotionVisibility {

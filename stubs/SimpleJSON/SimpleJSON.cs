@@ -43,13 +43,6 @@ namespace SimpleJSON {
             }
         }
 
-        public float AsFloat {
-            get {
-                float result;
-                return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0f;
-            }
-        }
-
         public bool AsBool {
             get {
                 bool result;

@@ -153,12 +153,6 @@ namespace Spine
             return entry;
         }
 
-        // What plays on a track (for the host's screen print).
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex < tracks.Count ? tracks[trackIndex] : null;
-        }
-
         internal void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)

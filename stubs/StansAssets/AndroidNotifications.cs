@@ -41,12 +41,6 @@ public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 {
     private List<AndroidNotificationBuilder> scheduledNotifications = new List<AndroidNotificationBuilder>();
 
-    // What is scheduled now, for the host and tests.
-    public IReadOnlyList<AndroidNotificationBuilder> ScheduledNotifications
-    {
-        get { return scheduledNotifications; }
-    }
-
     // The app was not opened from a notification here, so there is no id to load.
     public void LocadAppLaunchNotificationId()
     {

@@ -11,12 +11,6 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 {
     private List<string> unlockedAchievementIds = new List<string>();
 
-    // What the game unlocked, for the host and tests.
-    public IReadOnlyList<string> UnlockedAchievementIds
-    {
-        get { return unlockedAchievementIds; }
-    }
-
     public void ShowAchievementsUI()
     {
         Debug.Log("GooglePlayManager: ShowAchievementsUI");

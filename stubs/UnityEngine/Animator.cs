@@ -64,11 +64,6 @@ namespace UnityEngine
             if (value && states.Exists(state => state.name == name)) Play(name);
         }
 
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
-
         internal void Advance(float deltaTime)
         {
             if (current == null || speed == 0f || elapsed > current.length) return;

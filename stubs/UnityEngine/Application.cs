@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, tvOS = 31 }
 
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+    public enum UserAuthorization { Microphone = 2 }
 
     public static class Application
     {

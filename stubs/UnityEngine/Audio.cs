@@ -99,11 +99,6 @@ namespace UnityEngine.Audio
             values[name] = value;
             return true;
         }
-
-        public bool GetFloat(string name, out float value)
-        {
-            return values.TryGetValue(name, out value);
-        }
     }
 
     public sealed class AudioMixerGroup : Object

@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine scheduler and yield instructions (the Unity engine is not here): Coroutine, WaitForSeconds(Realtime), WaitUntil/While, WaitForEndOfFrame, Invoke.
+// Stand-in for Unity's coroutine scheduler and yield instructions (the Unity engine is not here): Coroutine, WaitForSeconds(Realtime), WaitForEndOfFrame, Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         internal int waitFrame;
@@ -74,36 +73,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
-    }
-
     internal static class Coroutines
     {
         internal static List<Coroutine> running = new List<Coroutine>();
@@ -116,7 +85,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine coroutine = new Coroutine { owner = owner, methodName = methodName, root = routine };
+            Coroutine coroutine = new Coroutine { owner = owner, methodName = methodName };
             coroutine.stack.Push(routine);
             running.Add(coroutine);
             Resume(coroutine);
@@ -202,7 +171,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string methodName;
             public double dueTime;
-            public float repeatRate;
             public int madeInFrame;
             public bool cancelled;
         }
@@ -214,9 +182,9 @@ namespace UnityEngine
             entries = new List<Entry>();
         }
 
-        internal static void Add(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void Add(MonoBehaviour owner, string methodName, float time)
         {
-            entries.Add(new Entry { owner = owner, methodName = methodName, dueTime = Time.timeAsDouble + time, repeatRate = repeatRate, madeInFrame = Time.frameCount });
+            entries.Add(new Entry { owner = owner, methodName = methodName, dueTime = Time.timeAsDouble + time, madeInFrame = Time.frameCount });
         }
 
         internal static void Cancel(MonoBehaviour owner, string methodName)
@@ -243,8 +211,7 @@ namespace UnityEngine
                     entry.cancelled = true;
                     continue;
                 }
-                if (entry.repeatRate > 0) entry.dueTime += entry.repeatRate;
-                else entry.cancelled = true;
+                entry.cancelled = true;
                 Lifecycle.Call(entry.owner, entry.methodName, null, false);
             }
             entries.RemoveAll(entry => entry.cancelled);

@@ -7,8 +7,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -91,10 +89,7 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in type.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required != null && GetComponent(required) == null) AddComponent(required);
-                }
+                if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             }
             Component component = (Component)Activator.CreateInstance(type, true);
             AttachComponent(component);
@@ -138,14 +133,14 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
             {
                 received |= Lifecycle.SendMessageTo(behaviour, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject FindWithTag(string tag)

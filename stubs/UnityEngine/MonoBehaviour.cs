@@ -36,11 +36,6 @@ namespace UnityEngine
             if (routine != null) routine.finished = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(coroutine => coroutine.owner == this && coroutine.root == routine);
-        }
-
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(coroutine => coroutine.owner == this && coroutine.methodName == methodName);
@@ -53,17 +48,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Invokes.Add(this, methodName, time, 0f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invokes.Add(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.Cancel(this, null);
+            Invokes.Add(this, methodName, time);
         }
 
         public void CancelInvoke(string methodName)
@@ -71,19 +56,9 @@ namespace UnityEngine
             Invokes.Cancel(this, methodName);
         }
 
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
-        }
-
         public bool IsInvoking(string methodName)
         {
             return Invokes.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

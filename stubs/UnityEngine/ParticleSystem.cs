@@ -10,11 +10,6 @@ namespace UnityEngine
         public float emissionRate { get; set; } = 10f;
         public bool loop { get; set; }
 
-        public bool isPlaying
-        {
-            get { return playing && (loop || Time.timeAsDouble < playStart + 5.0); }
-        }
-
         public ShapeModule shape
         {
             get { return new ShapeModule(this); }

@@ -1,14 +1,9 @@
-// Stand-in for UnityEngine.Random (the Unity engine is not here): seedable random numbers with Unity's ranges (int max exclusive, float max inclusive).
+// Stand-in for UnityEngine.Random (the Unity engine is not here): random numbers with Unity's ranges (int max exclusive, float max inclusive).
 namespace UnityEngine
 {
     public static class Random
     {
         static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
 
         public static float value
         {

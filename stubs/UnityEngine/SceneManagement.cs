@@ -95,11 +95,6 @@ namespace UnityEngine.SceneManagement
             if (operation != null) operation.progress = 0.9f;
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             if (!Player.sceneBuilders.ContainsKey(sceneName))

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         internal const float FrameLength = 1f / 30f;
         internal const double Epsilon = 1e-5;
-        static float scale = 1f;
 
         internal static double timeAsDouble { get; private set; }
         internal static double unscaledTimeAsDouble { get; private set; }
@@ -24,7 +23,7 @@ namespace UnityEngine
 
         public static float deltaTime
         {
-            get { return FrameLength * scale; }
+            get { return FrameLength; }
         }
 
         public static float unscaledDeltaTime
@@ -32,15 +31,9 @@ namespace UnityEngine
             get { return FrameLength; }
         }
 
-        public static float timeScale
-        {
-            get { return scale; }
-            set { scale = Mathf.Max(0f, value); }
-        }
-
         internal static void Advance()
         {
-            timeAsDouble += FrameLength * scale;
+            timeAsDouble += FrameLength;
             unscaledTimeAsDouble += FrameLength;
             frameCount++;
         }
@@ -50,7 +43,6 @@ namespace UnityEngine
             timeAsDouble = 0;
             unscaledTimeAsDouble = 0;
             frameCount = 0;
-            scale = 1f;
         }
     }
 }

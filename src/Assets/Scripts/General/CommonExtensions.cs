@@ -116,10 +116,10 @@ public static class CommonExtensions
         return new Vector3(vector.x, y, vector.z);
     }
 
-    // Culture-independent, in UTC; CommonMethods.ReadIndependentDate reads it back.
+    // Culture-independent, keeping whether the date is local or UTC; CommonMethods.ReadIndependentDate reads it back as it was.
     public static string IndependentFormat(this DateTime date)
     {
-        return date.ToUniversalTime().ToString(CommonMethods.INDEPENDENT_DATE_FORMAT, CultureInfo.InvariantCulture);
+        return date.ToString(CommonMethods.INDEPENDENT_DATE_FORMAT, CultureInfo.InvariantCulture);
     }
 
     public static void DebugLog<T>(this T value, string message)

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class CommonMethods
 {
-    // Round-trip date format, always written in UTC (see CommonExtensions.IndependentFormat).
+    // Round-trip date format (see CommonExtensions.IndependentFormat).
     internal const string INDEPENDENT_DATE_FORMAT = "o";
 
     private static readonly string[] WRITTEN_UNITS =
