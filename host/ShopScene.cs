@@ -79,13 +79,7 @@ public static partial class Scenes
         VipPopUp vipPopUp = Build.Add<VipPopUp>(Build.Object("VipPopUp", canvas, false), "shopSceneManager", manager);
         BackButtonSupport vipBack = BackButton(vipPopUp.gameObject, vipPopUp.OnButtonClose);
         PremiumShopPopUp premiumShopPopUp = Build.Add<PremiumShopPopUp>(Build.Object("PremiumShopPopUp", canvas, false), "shopSceneManager", manager);
-        foreach (InAppProduct product in Enum.GetValues(typeof(InAppProduct)))
-        {
-            GameObject item = Build.Object(product.ToString(), premiumShopPopUp.gameObject);
-            Build.Add<InAppItemUI>(item, "product", product,
-                "objectsToEnableWhenAvailable", new List<GameObject> { Build.Object("BuyButton", item) },
-                "objectsToEnableWhenUnavailable", new List<GameObject> { Build.Object("Bought", item) });
-        }
+        PremiumShopItems(premiumShopPopUp.gameObject);
         BackButtonSupport premiumBack = BackButton(premiumShopPopUp.gameObject, premiumShopPopUp.OnButtonClose);
         Build.Set(shopBack, "button", backButton, "overridingBackButtons", new[] { gumInfoBack, randomizerBack, vipBack, premiumBack });
 
@@ -101,6 +95,18 @@ public static partial class Scenes
             "closeButtons", new[] { backButton, homeButton },
             "canvas", canvas);
         Build.Add<ShopSceneInitializer>(Build.Object("ShopSceneInitializer"), "manager", manager);
+    }
+
+    /// <summary>The premium shop's list: an item for each in-app product.</summary>
+    private static void PremiumShopItems(GameObject popup)
+    {
+        foreach (InAppProduct product in Enum.GetValues(typeof(InAppProduct)))
+        {
+            GameObject item = Build.Object(product.ToString(), popup);
+            Build.Add<InAppItemUI>(item, "product", product,
+                "objectsToEnableWhenAvailable", new List<GameObject> { Build.Object("BuyButton", item) },
+                "objectsToEnableWhenUnavailable", new List<GameObject> { Build.Object("Bought", item) });
+        }
     }
 
     private static ShopStatRow ShopStatRowWithPoints(GameObject parent, string name)

@@ -37,7 +37,9 @@ public static partial class Scenes
             "vipPopUp", vipPopUp,
             "settingsPopUp", settingsPopUp,
             "canvas", canvas);
-        Build.Set(manager, "premiumShopPopUp", Build.Child<PremiumShopPopUp>(canvas, "PremiumShopPopUp", "startSceneManager", manager));
+        PremiumShopPopUp premiumShopPopUp = Build.Child<PremiumShopPopUp>(canvas, "PremiumShopPopUp", "startSceneManager", manager);
+        PremiumShopItems(premiumShopPopUp.gameObject);
+        Build.Set(manager, "premiumShopPopUp", premiumShopPopUp);
         Build.Add<StartSceneInitializer>(Build.Object("StartSceneInitializer"), "manager", manager);
         quitPopUp.gameObject.SetActive(false);
         vipPopUp.gameObject.SetActive(false);
