@@ -37,4 +37,19 @@ public class CrossPromotionTests
             Assert.Contains("MicroAnalytics. OnEventsSuccessfulyUploaded. Count: 21", output);
         }
     }
+
+    [Fact]
+    public void AQueueOverItsLimitIsDroppedAndTheDropReported()
+    {
+        using (var game = new GameProcess())
+        {
+            // 1001 events queued: more than MA_MaxEventsInQueueBeforeDrop (1000).
+            game.Save("", "\"MICRO_ANALYTICS_EVENTS_PREFS_KEY\":\"" + string.Join(";", Enumerable.Range(1, 1001).Select(i => "event" + i + "={}")) + "\"");
+            game.Run("wait 1", "quit");
+            string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(game.Home, ".bubblegumhero", "PlayerPrefs.json"));
+
+            Assert.Contains("MicroAnalyticsEventsDropped", saved);
+            Assert.DoesNotContain("event1=", saved);
+        }
+    }
 }
