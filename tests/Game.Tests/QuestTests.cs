@@ -25,4 +25,21 @@ public class QuestTests
             Assert.Contains("BALLOONS IN A SINGLE GAME", screens[3]);
         }
     }
+
+    [Fact]
+    public void ACooldownIsSkippedByWatchingAVideo()
+    {
+        using (var game = new GameProcess())
+        {
+            game.Save("\"CompletedTutorial_KEY\":1,\"OnboardingQuestID_KEY\":2",
+                "\"CLOUD_DATA\":\"{\\\"QuestID_KEY\\\":\\\"-1\\\",\\\"QuestsBeforeCooldownCount_KEY\\\":\\\"0\\\",\\\"QuestsRegenerationTime_KEY\\\":\\\"2030-01-01T00:00:00.0000000Z\\\"}\"");
+            string[] screens = game.Run("wait 5", "screen", "tap QuestUIDrawer.OnSkipCooldownButtonClicked", "wait 3", "screen", "quit").Split("[DirectorScene]");
+
+            Assert.Contains("cooldownTimerText: \"Time Left:", screens[1]);
+            Assert.Contains("descriptionText: \"\"", screens[1]);
+            Assert.Contains("Ad network: rewarded video watched", screens[1]);
+            Assert.DoesNotContain("cooldownInfo", screens[2]);
+            Assert.DoesNotContain("descriptionText: \"\"", screens[2]);
+        }
+    }
 }
