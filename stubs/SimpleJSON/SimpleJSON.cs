@@ -215,7 +215,7 @@ namespace SimpleJSON {
             get { return items.Count; }
         }
 
-        internal void Add(JSONNode item) {
+        public void Add(JSONNode item) {
             items.Add(item);
         }
 

@@ -1,23 +1,24 @@
 using System.Collections.Generic;
+using SimpleJSON;
 
 namespace ALROREN.MicroAnalytics
 {
-    // One queued analytics event: its guid and its parameters as a JSON object (kept without ';', which separates queued events).
+    // One queued analytics event: its guid and its parameters as a JSON object.
     public class Event
     {
         private readonly string guid;
-        private readonly string jsonData;
+        private readonly JSONNode jsonData;
 
         public Event(string guid, Dictionary<string, object> parameters)
         {
             this.guid = guid;
-            jsonData = MicroAnalyticsJSON.ToJSON(parameters);
+            jsonData = ToJSON(parameters);
         }
 
         public Event(string guid, string jsonData)
         {
             this.guid = guid;
-            this.jsonData = jsonData;
+            this.jsonData = JSON.Parse(jsonData);
         }
 
         public string GetGuid()
@@ -25,9 +26,23 @@ namespace ALROREN.MicroAnalytics
             return guid;
         }
 
-        public string GetJSONData()
+        public JSONNode GetJSONData()
         {
             return jsonData;
+        }
+
+        // Each value as text, as SimpleJSON keeps it; a value that is not set (null) is left out.
+        internal static JSONClass ToJSON(Dictionary<string, object> values)
+        {
+            var json = new JSONClass();
+            foreach (KeyValuePair<string, object> pair in values)
+            {
+                if (pair.Value != null)
+                {
+                    json[pair.Key] = pair.Value.ToString();
+                }
+            }
+            return json;
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
+using SimpleJSON;
 
 namespace ALROREN.MicroAnalytics
 {
@@ -34,27 +34,23 @@ namespace ALROREN.MicroAnalytics
 
         public string ToJSON()
         {
-            var eventsJSON = new StringBuilder("[");
-            for (int i = 0; i < events.Count; i++)
+            var eventsJSON = new JSONArray();
+            foreach (Event singleEvent in events)
             {
-                if (i > 0)
-                {
-                    eventsJSON.Append(',');
-                }
-                eventsJSON.Append("{\"guid\":").Append(MicroAnalyticsJSON.ToJSON(events[i].GetGuid()))
-                    .Append(",\"data\":").Append(events[i].GetJSONData()).Append('}');
+                var eventJSON = new JSONClass();
+                eventJSON["guid"] = singleEvent.GetGuid();
+                eventJSON["data"] = singleEvent.GetJSONData();
+                eventsJSON.Add(eventJSON);
             }
-            eventsJSON.Append(']');
 
-            var pack = new StringBuilder("{");
-            pack.Append("\"userID\":").Append(MicroAnalyticsJSON.ToJSON(userID));
-            pack.Append(",\"bundleID\":").Append(MicroAnalyticsJSON.ToJSON(bundleID));
-            pack.Append(",\"appVersion\":").Append(MicroAnalyticsJSON.ToJSON(appVersion));
-            pack.Append(",\"sessionID\":").Append(MicroAnalyticsJSON.ToJSON(sessionID));
-            pack.Append(",\"sendTime\":").Append(MicroAnalyticsJSON.ToJSON(sendTime.ToString("o", CultureInfo.InvariantCulture)));
-            pack.Append(",\"userProperties\":").Append(MicroAnalyticsJSON.ToJSON(userProperties));
-            pack.Append(",\"events\":").Append(eventsJSON);
-            pack.Append('}');
+            var pack = new JSONClass();
+            pack["userID"] = userID;
+            pack["bundleID"] = bundleID;
+            pack["appVersion"] = appVersion;
+            pack["sessionID"] = sessionID;
+            pack["sendTime"] = sendTime.ToString("o", CultureInfo.InvariantCulture);
+            pack["userProperties"] = Event.ToJSON(userProperties);
+            pack["events"] = eventsJSON;
             return pack.ToString();
         }
     }
