@@ -15,18 +15,15 @@ public class ButtonStateController : MonoBehaviour
 
     public bool Interactable
     {
-        set { SetState(value ? ButtonState.Interactable : ButtonState.NotInteractable); }
-    }
-
-    private void SetState(ButtonState state)
-    {
-        bool interactable = state == ButtonState.Interactable;
-        button.interactable = interactable;
-
-        Color color = interactable ? Color.white : DBs.OtherShopSettingsDB.DisabledButtonObjectsColor;
-        foreach (Image image in objectsToTint)
+        set
         {
-            image.color = color;
+            button.interactable = value;
+
+            Color color = value ? Color.white : DBs.OtherShopSettingsDB.DisabledButtonObjectsColor;
+            foreach (Image image in objectsToTint)
+            {
+                image.color = color;
+            }
         }
     }
 }
