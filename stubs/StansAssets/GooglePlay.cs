@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets' Google Play services (Google Play is not here): the connection object and the achievements calls, which are kept and printed.
+// Stand-in for Stan's Assets' Google Play services (Google Play is not here): the connection object and the leaderboards and achievements calls, which are kept and printed.
 using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
@@ -10,6 +10,11 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
 public class GooglePlayManager : Singleton<GooglePlayManager>
 {
     private List<string> unlockedAchievementIds = new List<string>();
+
+    public void ShowLeaderBoardsUI()
+    {
+        Debug.Log("GooglePlayManager: ShowLeaderBoardsUI");
+    }
 
     public void ShowAchievementsUI()
     {

@@ -25,7 +25,7 @@ namespace UnityEngine
             return gameObject.GetComponentsInChildren<T>();
         }
 
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value = null)
         {
             gameObject.SendMessage(methodName, value);
         }

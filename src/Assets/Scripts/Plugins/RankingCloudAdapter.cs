@@ -60,7 +60,7 @@ namespace JalvoVio
             base.Awake();
             GooglePlayConnection connection = GooglePlayConnection.Instance;
             p_rankingInstance = gameObject.AddComponent<DummyRanking>();
-            p_saveGameInstance = gameObject.AddComponent<DummySave>();
+            p_saveGameInstance = gameObject.AddComponent<GoogleSaveGame>();
         }
 
         private void Start()

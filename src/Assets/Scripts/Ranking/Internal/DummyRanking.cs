@@ -50,7 +50,7 @@ namespace JalvoVio.Internal.RC
 
         public void Login()
         {
-            if (!p_WasLoggedIn)
+            if (!p_IsAuthenticated)
             {
                 this.QueueMethod(CommandType.Login);
             }
@@ -160,6 +160,7 @@ namespace JalvoVio.Internal.RC
 
         protected override void QShowLeaderboardsUI()
         {
+            GooglePlayManager.Instance.ShowLeaderBoardsUI();
         }
 
         protected override void QUpdateRankings()
