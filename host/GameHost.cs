@@ -118,6 +118,11 @@ public class GameHost
         }
         string typeName = target.Substring(0, dot);
         string methodName = target.Substring(dot + 1);
+        if (methodName.EndsWith("_DEBUG"))
+        {
+            output.WriteLine("error: " + methodName + " is a debug method, no button calls it");
+            return;
+        }
         int index = 0;
         int bracket = typeName.IndexOf('[');
         if (bracket >= 0)

@@ -19,7 +19,7 @@ public static partial class Scenes
                 OfferManager<LikeMeOfferManager>(managers, "LikeMeOffer"),
                 OfferManager<VideoGiftOfferManager>(managers, "VideoGiftOffer"),
                 OfferManager<InterstitialOfferManager>(managers, "InterstitialOffer"),
-                OfferManager<CrossPromoOfferManager>(managers, "CrossPromoOffer", "gameInfos", "[]")),
+                OfferManager<CrossPromoOfferManager>(managers, "CrossPromoOffer", "gameInfos", CrossPromoGames)),
         };
         OfferSceneManager manager = Build.Child<OfferSceneManager>(canvas, "OfferSceneManager",
             "onboardingOfferManager", OfferManager<GumFreeOfferManager>(managers, "GumFreeOffer"),
@@ -27,6 +27,11 @@ public static partial class Scenes
             "priorityOffers", priorityOffers);
         Build.Add<OfferSceneInitializer>(Build.Object("OfferSceneInitializer"), "manager", manager);
     }
+
+    // The games the cross-promotion server (stubs/Server) promotes.
+    private const string CrossPromoGames =
+        "[{\"enabled\":true,\"spriteName\":\"BalloonTower\",\"offerString\":\"BUILD THE<br>BALLOON TOWER\",\"androidBundleID\":\"com.telrenex.balloontower\"}," +
+        "{\"enabled\":true,\"spriteName\":\"GumRacer\",\"offerString\":\"RACE WITH<br>GUM RACER\",\"androidBundleID\":\"com.telrenex.gumracer\"}]";
 
     private static T OfferManager<T>(GameObject parent, string prefabName, params object[] fieldsAndValues) where T : IOfferManager
     {

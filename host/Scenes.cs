@@ -52,6 +52,7 @@ public static partial class Scenes
             "freeGiftNotifivationText", "Your free gift is waiting!",
             "newQuestsNotificationText", "New quests are ready!");
         Build.Object("ExperimentsManager").AddComponent<FenleZa.ExperimentsManager>();
+        Build.Object("WorldUnlockedTracker").AddComponent<WorldUnlockedTracker>();
         Build.Object("PermissionRequester").AddComponent<PermissionRequester>();
         Build.Add<CrossPromoAdsDownloader>(Build.Object("CrossPromoAdsDownloader"), "gameName", "BubblegumHero");
         Build.Add<AudioSource>(Build.Object("MicrophoneInput")).gameObject.AddComponent<MicrophoneInput>();

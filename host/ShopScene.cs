@@ -143,7 +143,7 @@ public static partial class Scenes
         {
             GameObject world = Build.Object("ShopWorld");
             ShopLockedInfo(Build.Add<ShopWorld>(world, "characters", new[] { ShopCharacterSlot(world, "Character0"), ShopCharacterSlot(world, "Character1"), ShopCharacterSlot(world, "Character2") },
-                "gums", ShopGumSlots(world)));
+                "gums", ShopGumSlots(world, false)));
             return world;
         });
 
@@ -160,12 +160,14 @@ public static partial class Scenes
         }
     }
 
-    private static ShopGum[] ShopGumSlots(GameObject parent)
+    /// <summary>The six gum slots; on the world tab they are only shown (no button), so they take no taps.</summary>
+    private static ShopGum[] ShopGumSlots(GameObject parent, bool tappable = true)
     {
         var gums = new ShopGum[6];
         for (int i = 0; i < gums.Length; i++)
         {
             gums[i] = Build.Child<ShopGum>(parent, "Gum" + i, "spriteLocked", Resources.Load<Sprite>("Shop/GumLocked"));
+            gums[i].enabled = tappable;
         }
         return gums;
     }

@@ -22,8 +22,25 @@ public static partial class Scenes
         // The completed quest's clip plays its sound, then fills the bar and claims the reward.
         Animator questAnimator = Animator(questDrawer.gameObject);
         questAnimator.AddState("IsCompleted", 1f, (0.3f, "PlayQuestCompletedSound"), (1f, "AnimSetProgress"));
-        Build.Set(questDrawer, "anim", questAnimator, "toggleImage", Toggle(questDrawer.gameObject, "QuestContentToggle"),
-            "toggleCharacterIcons", new TMPro.TextMeshProUGUI[0], "toggleGumIcons", new TMPro.TextMeshProUGUI[0]);
+        // The drawer shows either the current quest or the cooldown; the content toggle shows the required glyphs.
+        GameObject questInfo = Build.Object("currentQuestInfo", questDrawer.gameObject);
+        GameObject cooldownInfo = Build.Object("cooldownInfo", questDrawer.gameObject);
+        ToggleImage toggle = Toggle(questDrawer.gameObject, "QuestContentToggle");
+        GameObject selected = Build.Object("toggleContentSelected", toggle.gameObject);
+        GameObject deselected = Build.Object("toggleContentDeselected", toggle.gameObject);
+        Build.Set(questDrawer, "anim", questAnimator, "toggleImage", toggle,
+            "currentQuestInfo", questInfo,
+            "descriptionText", Build.Child<TMPro.TextMeshProUGUI>(questInfo, "descriptionText"),
+            "rewardText", Build.Child<TMPro.TextMeshProUGUI>(questInfo, "rewardText"),
+            "progressText", Build.Child<TMPro.TextMeshProUGUI>(questInfo, "progressText"),
+            "progressFill", Build.Child<Image>(questInfo, "progressFill"),
+            "cooldownInfo", cooldownInfo,
+            "cooldownTimerText", Build.Child<TMPro.TextMeshProUGUI>(cooldownInfo, "cooldownTimerText"),
+            "timerFill", Build.Child<Image>(cooldownInfo, "timerFill"),
+            "toggleContentSelected", selected,
+            "toggleContentDeselected", deselected,
+            "toggleCharacterIcons", new[] { Build.Child<TMPro.TextMeshProUGUI>(selected, "characterIcon"), Build.Child<TMPro.TextMeshProUGUI>(deselected, "characterIcon") },
+            "toggleGumIcons", new[] { Build.Child<TMPro.TextMeshProUGUI>(selected, "gumIcon"), Build.Child<TMPro.TextMeshProUGUI>(deselected, "gumIcon") });
 
         VipPopUp vipPopUp = Build.Child<VipPopUp>(canvas, "VipPopUp");
         SettingsPopUp settingsPopUp = Build.Child<SettingsPopUp>(canvas, "SettingsPopUp");

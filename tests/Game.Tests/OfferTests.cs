@@ -16,6 +16,7 @@ public class OfferTests
 
             Assert.Contains("GumFreeOffer(Clone)", screens[1]);
             Assert.Contains("gumName: \"Sour Yum\"", screens[2]);
+            Assert.DoesNotContain("StartCanvas", screens[2]);
             Assert.Contains("CoinBalance: \"0\"", screens[2]);
         }
     }

@@ -36,10 +36,10 @@ public class QuestTests
             string[] screens = game.Run("wait 5", "screen", "tap QuestUIDrawer.OnSkipCooldownButtonClicked", "wait 3", "screen", "quit").Split("[DirectorScene]");
 
             Assert.Contains("cooldownTimerText: \"Time Left:", screens[1]);
-            Assert.Contains("descriptionText: \"\"", screens[1]);
+            Assert.DoesNotContain("descriptionText", screens[1]);
             Assert.Contains("Ad network: rewarded video watched", screens[1]);
-            Assert.DoesNotContain("cooldownInfo", screens[2]);
-            Assert.DoesNotContain("descriptionText: \"\"", screens[2]);
+            Assert.DoesNotContain("Time Left", screens[2]);
+            Assert.Contains("currentQuestInfo", screens[2]);
         }
     }
 }

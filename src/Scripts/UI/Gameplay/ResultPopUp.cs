@@ -81,7 +81,7 @@ public class ResultPopUp : MonoBehaviour
 	private void SetGameplayResults()
 	{
 		int oldCoins = gameplayState.Coins;
-		coinsText.text = gameplayState.Coins.ToString();
+		coinsText.text = (gameplayState.Coins + GetLevelUpReward()).ToString();
 		coinsText.transform.localScale = isLevelUpReward ? Vector3.one * 1.3f : Vector3.one;
 		comboText.text = string.Format("X{0}", gameplayState.LongestCombo);
 		perfectsText.text = gameplayState.Perfects.ToString();

@@ -11,6 +11,5 @@ public class GumFreeOfferVisual : OfferVisual
     public void OnClaimFreeGumButtonClicked()
     {
         onClaimFreeGumButtonClickedCallback();
-        onCloseOfferAction();
     }
 }
