@@ -2,7 +2,6 @@ using UnityEngine;
 
 public partial class PermissionRequester : MonoBehaviour
 {
-    // The game listens through the microphone: on Android it asks for RECORD_AUDIO at start unless it is already granted.
     private void RequestAndroidPermissions()
     {
         if (!PlatformRecognition.IsAndroidDevice)

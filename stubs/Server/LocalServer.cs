@@ -14,7 +14,7 @@ public static class LocalServer
     private const string EventsPath = "/events";
 
     private static readonly string filesFolder = Path.Combine(AppContext.BaseDirectory, "Server");
-    private static readonly List<string> receivedPacks = new List<string>();
+    private static int receivedPackCount;
     private static HttpListener listener;
 
     /// <summary>Starts serving on a background thread; when another program already serves the port, that one goes on serving.</summary>
@@ -90,11 +90,7 @@ public static class LocalServer
             Send(response, 400, new byte[0]);
             return;
         }
-        lock (receivedPacks)
-        {
-            receivedPacks.Add(pack);
-            Console.WriteLine("Analytics server: received " + eventCount + " events (pack " + receivedPacks.Count + ")");
-        }
+        Console.WriteLine("Analytics server: received " + eventCount + " events (pack " + Interlocked.Increment(ref receivedPackCount) + ")");
         Send(response, 200, new byte[0]);
     }
 

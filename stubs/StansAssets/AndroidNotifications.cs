@@ -1,5 +1,4 @@
-// Stand-in for Stan's Assets' Android local notifications (no phone here): scheduled notifications are kept in a list and printed.
-using System.Collections.Generic;
+// Stand-in for Stan's Assets' Android local notifications (no phone here): scheduled and cancelled notifications are printed.
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -9,9 +8,6 @@ public class AndroidNotificationBuilder
     public string Title { get; private set; }
     public string Message { get; private set; }
     public int Time { get; private set; }
-    public bool ShowsIfAppIsForeground { get; private set; }
-    public string IconName { get; private set; }
-    public string LargeIcon { get; private set; }
 
     public AndroidNotificationBuilder(int id, string title, string message, int time)
     {
@@ -23,24 +19,19 @@ public class AndroidNotificationBuilder
 
     public void ShowIfAppIsForeground(bool show)
     {
-        ShowsIfAppIsForeground = show;
     }
 
     public void SetIconName(string iconName)
     {
-        IconName = iconName;
     }
 
     public void SetLargeIcon(string iconName)
     {
-        LargeIcon = iconName;
     }
 }
 
 public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 {
-    private List<AndroidNotificationBuilder> scheduledNotifications = new List<AndroidNotificationBuilder>();
-
     // The app was not opened from a notification here, so there is no id to load.
     public void LocadAppLaunchNotificationId()
     {
@@ -49,13 +40,11 @@ public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 
     public void CancelAllLocalNotifications()
     {
-        scheduledNotifications.Clear();
         Debug.Log("AndroidNotificationManager: CancelAllLocalNotifications");
     }
 
     public void ScheduleLocalNotification(AndroidNotificationBuilder builder)
     {
-        scheduledNotifications.Add(builder);
         Debug.Log("AndroidNotificationManager: ScheduleLocalNotification " + builder.Id + " in " + builder.Time + " s: " + builder.Title + " / " + builder.Message);
     }
 }

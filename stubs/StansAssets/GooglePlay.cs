@@ -1,5 +1,4 @@
-// Stand-in for Stan's Assets' Google Play services (Google Play is not here): the connection object and the leaderboards and achievements calls, which are kept and printed.
-using System.Collections.Generic;
+// Stand-in for Stan's Assets' Google Play services (Google Play is not here): the connection object and the leaderboards and achievements calls, which are printed.
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -9,8 +8,6 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
 
 public class GooglePlayManager : Singleton<GooglePlayManager>
 {
-    private List<string> unlockedAchievementIds = new List<string>();
-
     public void ShowLeaderBoardsUI()
     {
         Debug.Log("GooglePlayManager: ShowLeaderBoardsUI");
@@ -23,10 +20,6 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
     public void UnlockAchievementById(string achievementId)
     {
-        if (!unlockedAchievementIds.Contains(achievementId))
-        {
-            unlockedAchievementIds.Add(achievementId);
-        }
         Debug.Log("GooglePlayManager: UnlockAchievementById " + achievementId);
     }
 }

@@ -1,13 +1,10 @@
-// Stand-in for UnityEngine's Java bridge (the Unity engine is not here): there is no Android runtime, so objects only keep their class name and every call answers the default value.
+// Stand-in for UnityEngine's Java bridge (the Unity engine is not here): there is no Android runtime, so every call answers the default value.
 namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        public string className { get; private set; }
-
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
         }
 
         public void Call(string methodName, params object[] args)

@@ -15,8 +15,10 @@ namespace UnityEngine
             get { return RuntimePlatform.Android; }
         }
 
-        // A phone build; only a test sets it, to run the game's editor-only checks.
-        public static bool isEditor { get; set; }
+        public static bool isEditor
+        {
+            get { return false; }
+        }
 
         public static string identifier
         {

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine's audio (the Unity engine is not here): clips, sources that remember what plays and for how long, mixers keeping their values, and a microphone whose loudness the host sets.
-using System.Collections.Generic;
+// Stand-in for UnityEngine's audio (the Unity engine is not here): clips, sources that remember what plays and for how long, mixers, and a microphone whose loudness the host sets.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -87,8 +86,6 @@ namespace UnityEngine.Audio
 {
     public sealed class AudioMixer : Object
     {
-        readonly Dictionary<string, float> values = new Dictionary<string, float>();
-
         internal AudioMixer(string name)
         {
             this.name = name;
@@ -96,7 +93,6 @@ namespace UnityEngine.Audio
 
         public bool SetFloat(string name, float value)
         {
-            values[name] = value;
             return true;
         }
     }

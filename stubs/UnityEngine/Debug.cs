@@ -5,7 +5,10 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild { get; set; }
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
 
         public static void Log(object message)
         {

@@ -17,12 +17,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object routine = Lifecycle.Call(this, methodName, value, false);
+            object routine = Lifecycle.Call(this, methodName, null, false);
             if (!(routine is IEnumerator enumerator))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");

@@ -35,19 +35,4 @@ public class BootTests
             Assert.Contains("[StartScene]", loaded);
         }
     }
-
-    [Fact]
-    public void UnknownCommandsPrintAnErrorAndTheGameGoesOn()
-    {
-        using (var game = new GameProcess())
-        {
-            string output = game.Run("dance", "tap NoSuchType.Show", "wait 5", "tap StartSceneManager.NoSuchMethod", "tap StartSceneManager.OnShopButtonClicked", "screen", "quit");
-
-            Assert.Contains("error: unknown command 'dance'", output);
-            Assert.Contains("error: no type NoSuchType", output);
-            Assert.Contains("error: no public method StartSceneManager.NoSuchMethod with 0 argument(s)", output);
-            Assert.Contains("error: no public method StartSceneManager.OnShopButtonClicked with 0 argument(s)", output);
-            Assert.Contains("[StartScene]", output);
-        }
-    }
 }

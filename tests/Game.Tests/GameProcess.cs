@@ -3,6 +3,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Xunit;
+
+// The games share the local server's port: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public sealed class GameProcess : IDisposable
 {

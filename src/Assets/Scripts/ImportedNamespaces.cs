@@ -1,5 +1,3 @@
-// Namespaces that the game's files import but whose types were not committed; the files use nothing from them.
-
 namespace StoreProducts
 {
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 
 namespace JalvoVio
 {
-    // Keeps a game state in the cloud saved game of RankingCloudAdapter: loads it once the cloud is ready,
-    // hands the loaded state to GameStateLoadedFromCloud and saves through the cloud with ResolveCloudConflict.
     public abstract class SaveLoadManager<T> : Singleton<T> where T : MonoBehaviour
     {
         protected override void Awakened()

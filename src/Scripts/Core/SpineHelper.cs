@@ -4,7 +4,6 @@ using UnityEngine;
 
 public static class SpineHelper
 {
-    // Gives the skeleton on the GameObject its own copies of its atlas materials, so that tinting one character does not tint every other.
     public static Material[] ChangeMaterialsToNewInstances(GameObject gameObject)
     {
         SkeletonAnimation skeleton = gameObject.GetComponent<SkeletonAnimation>();

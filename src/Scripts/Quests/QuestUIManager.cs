@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Joins the persistent QuestManager with the StartScene's QuestUIDrawer, which comes and goes with its scene.
 public class QuestUIManager : MonoBehaviour
 {
     private static IQuestManagerInUI questManager;
@@ -31,7 +30,6 @@ public class QuestUIManager : MonoBehaviour
         drawer = null;
     }
 
-    // A hidden drawer is redrawn when its scene is activated (StartSceneManager.Activate).
     public void OnNewQuestStarted()
     {
         if (IsDrawerShown())

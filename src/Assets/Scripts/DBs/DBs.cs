@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The game's databases: each ScriptableObject is loaded once, on first use, from Resources/DBs/<its type name>.
 public static class DBs
 {
     private const string RESOURCES_FOLDER = "DBs/";

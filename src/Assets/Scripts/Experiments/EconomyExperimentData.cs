@@ -1,6 +1,5 @@
 namespace FenleZa
 {
-    // The economy values of the running experiment (ExperimentsManager.GetEconomyExperimentData).
     public interface EconomyExperimentData
     {
         int GetFreeGiftReward();

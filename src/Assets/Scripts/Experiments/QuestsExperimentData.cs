@@ -1,6 +1,5 @@
 namespace FenleZa
 {
-    // The quest cooldown rules of the running experiment (ExperimentsManager.GetQuestsExperimentData).
     public interface QuestsExperimentData
     {
         bool GetHasCooldowns();

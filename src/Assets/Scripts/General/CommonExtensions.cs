@@ -10,7 +10,6 @@ public static class CommonExtensions
         return list[UnityEngine.Random.Range(0, list.Count)];
     }
 
-    // Draws one object with a chance proportional to its weight; objects of weight 0 are never drawn.
     public static T RandomWithProbability<T>(this List<ObjectWithProbability<T>> objects)
     {
         int totalWeight = 0;
@@ -51,7 +50,6 @@ public static class CommonExtensions
         return list.GetNotUniqueElementSearchResult() == null;
     }
 
-    // The first element equal to an earlier one, or null when all are unique.
     public static UniqueElementsSearchResult GetNotUniqueElementSearchResult<T>(this List<T> list)
     {
         HashSet<T> seen = new HashSet<T>();
@@ -66,7 +64,6 @@ public static class CommonExtensions
         return null;
     }
 
-    // Rounds to the nearest multiple of granulation.
     public static int RoundWithGranulation(this int value, int granulation)
     {
         return (int)Math.Round((double)value / granulation, MidpointRounding.AwayFromZero) * granulation;
@@ -116,7 +113,9 @@ public static class CommonExtensions
         return new Vector3(vector.x, y, vector.z);
     }
 
-    // Culture-independent, keeping whether the date is local or UTC; CommonMethods.ReadIndependentDate reads it back as it was.
+    /// <summary>
+    /// Culture-independent date text that keeps its kind (local or UTC).
+    /// </summary>
     public static string IndependentFormat(this DateTime date)
     {
         return date.ToString(CommonMethods.INDEPENDENT_DATE_FORMAT, CultureInfo.InvariantCulture);

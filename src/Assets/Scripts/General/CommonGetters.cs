@@ -2,7 +2,6 @@ using System;
 
 public static class CommonGetters
 {
-    // A date long past, for "never happened yet".
     public static DateTime OldDate
     {
         get { return new DateTime(1990, 1, 1, 0, 0, 0, DateTimeKind.Utc); }

@@ -6,7 +6,6 @@ using UnityEngine;
 
 public static class CommonMethods
 {
-    // Round-trip date format (see CommonExtensions.IndependentFormat).
     internal const string INDEPENDENT_DATE_FORMAT = "o";
 
     private static readonly string[] WRITTEN_UNITS =
@@ -45,7 +44,9 @@ public static class CommonMethods
         return price + ".99";
     }
 
-    // A score above the cheat range (per point of the best points multiplier) is not believable: it is cut down to the top of the normal range.
+    /// <summary>
+    /// Cuts a score above the cheat range down to the top of the normal range.
+    /// </summary>
     public static int FilterScoreWithMaxRanges(int score, int pointsMultiplier, int maxScorePerMultiplier, int cheatScorePerMultiplier)
     {
         if (score > cheatScorePerMultiplier * pointsMultiplier)
@@ -56,7 +57,6 @@ public static class CommonMethods
         return score;
     }
 
-    // Turns every "\U" + 8 hex digits escape into its character, e.g. "\\U00090001".
     public static string DecodeUTF16(string text)
     {
         return Regex.Replace(text, @"\\U([0-9A-Fa-f]{8})", match => char.ConvertFromUtf32(Convert.ToInt32(match.Groups[1].Value, 16)));
@@ -78,7 +78,6 @@ public static class CommonMethods
         return number % 10 == 0 ? tens : tens + " " + WRITTEN_UNITS[number % 10];
     }
 
-    // True for screens of 2:1 or longer (18:9, 19.5:9 ...), in either orientation.
     public static bool Is2_1Ratio()
     {
         float longSide = Math.Max(Screen.width, Screen.height);

@@ -1,4 +1,3 @@
-// An object with its weight in a weighted draw (CommonExtensions.RandomWithProbability).
 public class ObjectWithProbability<T>
 {
     public T Value { get; private set; }

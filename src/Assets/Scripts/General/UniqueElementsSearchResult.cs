@@ -1,4 +1,3 @@
-// Where a list first repeats an element (CommonExtensions.GetNotUniqueElementSearchResult).
 public class UniqueElementsSearchResult
 {
     public int Index { get; private set; }

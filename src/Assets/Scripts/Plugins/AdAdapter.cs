@@ -3,8 +3,6 @@ using AdNetwork;
 
 namespace JalvoVio
 {
-    // The game's door to the ad network: rewarded videos and interstitials. OnAnyAdStarted/OnAnyAdEnded are fired
-    // around every ad, so that sounds go quiet while it plays.
     public class AdAdapter : Singleton<AdAdapter>
     {
         public Action OnAnyAdStarted = delegate { };
@@ -22,7 +20,9 @@ namespace JalvoVio
             return adNetwork.IsRewardedVideoReady();
         }
 
-        // onRewardedVideoEnded(true) when the video was watched to the end (the reward is earned), false otherwise.
+        /// <summary>
+        /// Calls back with true when the video was watched to the end.
+        /// </summary>
         public void ShowRewardedVideo(Action<bool> onRewardedVideoEnded)
         {
             if (!IsRewardedVideoReady())
@@ -39,7 +39,6 @@ namespace JalvoVio
             });
         }
 
-        // No interstitials for a player who bought NoAds or VIP, nor during GTM's ad-free times.
         public bool IsInterstitialReady()
         {
             return !StoredDataHelper.HasNoAds() && IsAdsFreeTimeOver() && adNetwork.IsInterstitialReady();

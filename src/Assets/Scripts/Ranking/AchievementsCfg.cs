@@ -2,7 +2,6 @@ using System;
 
 namespace JalvoVio
 {
-    // Which achievement id of the ranking service stands for a game achievement.
     [Serializable]
     public class AchievementsCfg
     {

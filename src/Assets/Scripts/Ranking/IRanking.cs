@@ -1,6 +1,5 @@
 namespace JalvoVio
 {
-    // Sign-in, leaderboards and achievements of the ranking service (RankingCloudAdapter.p_rankingInstance).
     public interface IRanking
     {
         bool p_IsAuthenticated { get; }

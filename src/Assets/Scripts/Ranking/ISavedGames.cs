@@ -1,7 +1,8 @@
 namespace JalvoVio
 {
-    // The cloud saved game (RankingCloudAdapter.p_saveGameInstance). It answers through messages to its GameObject:
-    // CloudInterfaceInitialized(bool), SavedGameSuccessfullyLoaded(string), SavedGameLoadFailed(), SavingGameFinished(bool).
+    /// <summary>
+    /// Answers through messages to its GameObject: CloudInterfaceInitialized, SavedGameSuccessfullyLoaded, SavedGameLoadFailed, SavingGameFinished.
+    /// </summary>
     public interface ISavedGames
     {
         bool p_IsAuthenticated { get; }

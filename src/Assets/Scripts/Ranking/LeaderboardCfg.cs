@@ -2,7 +2,6 @@ using System;
 
 namespace JalvoVio
 {
-    // Which leaderboard id of the ranking service stands for a game leaderboard.
     [Serializable]
     public class LeaderboardCfg
     {

@@ -1,6 +1,5 @@
 namespace JalvoVio
 {
-    // The player's best score on a leaderboard and rank there.
     public struct RankingData
     {
         public long m_score;

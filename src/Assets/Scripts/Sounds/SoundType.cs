@@ -1,4 +1,3 @@
-// Kinds of sounds; SoundsDB holds the clips of each and SoundPlayer a group per kind.
 public enum SoundType
 {
     ButtonClick,

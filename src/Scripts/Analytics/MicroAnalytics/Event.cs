@@ -3,7 +3,6 @@ using SimpleJSON;
 
 namespace ALROREN.MicroAnalytics
 {
-    // One queued analytics event: its guid and its parameters as a JSON object.
     public class Event
     {
         private readonly string guid;
@@ -31,7 +30,6 @@ namespace ALROREN.MicroAnalytics
             return jsonData;
         }
 
-        // Each value as text, as SimpleJSON keeps it; a value that is not set (null) is left out.
         internal static JSONClass ToJSON(Dictionary<string, object> values)
         {
             var json = new JSONClass();

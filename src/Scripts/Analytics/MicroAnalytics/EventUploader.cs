@@ -4,8 +4,6 @@ using UnityEngine;
 
 namespace ALROREN.MicroAnalytics
 {
-    // Posts a pack of events as JSON (form field "pack") to the analytics server at GTM's MA_URL, one pack at a time,
-    // and tells MicroAnalytics whether the server took it.
     public class EventUploader : MonoBehaviour
     {
         private const string PACK_FIELD_NAME = "pack";

@@ -5,7 +5,6 @@ using SimpleJSON;
 
 namespace ALROREN.MicroAnalytics
 {
-    // The events sent in one upload, with who sent them (user, game, version, session) and when.
     public class EventsPack
     {
         private readonly string userID;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace SelbeDor
 {
-    // Every analytics event of the categories ends here and is queued by MicroAnalytics, which uploads it later.
     public static class Analytics
     {
         private static ALROREN.MicroAnalytics.MicroAnalytics microAnalytics;

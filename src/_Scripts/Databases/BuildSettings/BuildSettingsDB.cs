@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Switches of a build: debug modes of the offers, quests and cross-promotion, extra demo content, and dummy in-app and tag-manager services.
 public class BuildSettingsDB : ScriptableObject
 {
     public bool CrosspromotionDebugMode;

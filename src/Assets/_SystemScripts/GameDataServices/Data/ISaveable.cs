@@ -1,4 +1,3 @@
-// Player data that PlayerDataSaver writes when it has changed.
 public interface ISaveable
 {
     bool NeedSave { get; }

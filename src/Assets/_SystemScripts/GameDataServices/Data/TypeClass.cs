@@ -1,4 +1,3 @@
-// How a player data value is stored (PlayerDataUtilities.GetTypeClass).
 public enum TypeClass
 {
     Primitive,

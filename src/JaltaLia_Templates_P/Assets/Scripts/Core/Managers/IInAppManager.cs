@@ -1,6 +1,5 @@
 using System;
 
-// The in-app store as the game sees it (InAppManager.Instance): buying, restoring, prices and who hears of a bought product.
 public interface IInAppManager
 {
     void BuyProduct(InAppProduct product);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// A shop button that can be made not interactable: its objects are then tinted with OtherShopSettingsDB.DisabledButtonObjectsColor.
 public class ButtonStateController : MonoBehaviour
 {
     public enum ButtonState
