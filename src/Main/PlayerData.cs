@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -13,14 +14,14 @@ public class DeviceData
     {
         get 
         {
-            string installTime = PlayerPrefs.GetString(INSTALL_TIME, DateTime.Now.ToString());
-            return DateTime.Parse(installTime);
+            string installTime = PlayerPrefs.GetString(INSTALL_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
+            return DateTime.Parse(installTime, CultureInfo.InvariantCulture);
         }
         set
         {
             if (!PlayerPrefs.HasKey(INSTALL_TIME))
             {
-                PlayerPrefs.SetString(INSTALL_TIME, value.ToString());
+                PlayerPrefs.SetString(INSTALL_TIME, value.ToString(CultureInfo.InvariantCulture));
             }
         }
     }
@@ -28,24 +29,24 @@ public class DeviceData
     {
         get
         {
-            string appStartedTime = PlayerPrefs.GetString(APP_STARTED_TIME, System.DateTime.Now.ToString());
-            return DateTime.Parse(appStartedTime);
+            string appStartedTime = PlayerPrefs.GetString(APP_STARTED_TIME, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
+            return DateTime.Parse(appStartedTime, CultureInfo.InvariantCulture);
         }
         set
         {
-            PlayerPrefs.SetString(APP_STARTED_TIME, value.ToString());
+            PlayerPrefs.SetString(APP_STARTED_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
     public static DateTime LastTimeAdShowed
     {
         get
         {
-            string lastTimeAdShowed = PlayerPrefs.GetString(LAST_TIME_AD_SHOWED, new System.DateTime(1990, 1, 1).ToString());
-            return DateTime.Parse(lastTimeAdShowed);
+            string lastTimeAdShowed = PlayerPrefs.GetString(LAST_TIME_AD_SHOWED, new System.DateTime(1990, 1, 1).ToString(CultureInfo.InvariantCulture));
+            return DateTime.Parse(lastTimeAdShowed, CultureInfo.InvariantCulture);
         }
         set
         {
-            PlayerPrefs.SetString(LAST_TIME_AD_SHOWED, value.ToString());
+            PlayerPrefs.SetString(LAST_TIME_AD_SHOWED, value.ToString(CultureInfo.InvariantCulture));
         }
     }
     public static int MaxRetentionDay
@@ -129,7 +130,7 @@ public class DeviceData
         }
         get
         {
-            return PlayerPrefs.GetInt(QuestCharacter_KEY, 0);
+            return PlayerPrefs.GetInt(QuestCharacter_KEY, -1);
         }
     }
     public static int QuestGum
@@ -140,7 +141,7 @@ public class DeviceData
         }
         get
         {
-            return PlayerPrefs.GetInt(QuestGum_KEY, 0);
+            return PlayerPrefs.GetInt(QuestGum_KEY, -1);
         }
     }
     public static bool IsQuestSetupButtonPressed
@@ -168,7 +169,7 @@ public class DeviceData
         }
         set
         {
-            if (QuestCharacter != -1)
+            if (IsQuestSetupButtonPressed && QuestCharacter != -1)
             {
                 IsQuestSetupButtonPressed = false;
             }
@@ -266,12 +267,12 @@ public class DeviceData
     {
         get
         {
-            string time = PlayerPrefs.GetString(LAST_TIME_OFFER_SHOWED, new System.DateTime(1990,1,1).ToString());
-            return DateTime.Parse(time);
+            string time = PlayerPrefs.GetString(LAST_TIME_OFFER_SHOWED, new System.DateTime(1990,1,1).ToString(CultureInfo.InvariantCulture));
+            return DateTime.Parse(time, CultureInfo.InvariantCulture);
         }
         set
         {
-            PlayerPrefs.SetString(LAST_TIME_OFFER_SHOWED, value.ToString());
+            PlayerPrefs.SetString(LAST_TIME_OFFER_SHOWED, value.ToString(CultureInfo.InvariantCulture));
         }
     }
     public static DateTime NextCloudLoadTime
@@ -281,14 +282,14 @@ public class DeviceData
             string nextLoadDate = PlayerPrefs.GetString(CLOUD_LOAD_TIME, null);
             if (nextLoadDate != null && nextLoadDate.Length > 0)
             {
-                return DateTime.Parse(nextLoadDate);
+                return DateTime.Parse(nextLoadDate, CultureInfo.InvariantCulture);
             }
 
             return new DateTime(1970, 1, 1, 0, 0, 0, 0);
         }
         set
         {
-            PlayerPrefs.SetString(CLOUD_LOAD_TIME, value.ToString());
+            PlayerPrefs.SetString(CLOUD_LOAD_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 

@@ -1,4 +1,5 @@
 // Job "Boot": the DirectorScene loads the start, game and shop scenes behind the loading screen and the start screen shows.
+using UnityEngine;
 using Xunit;
 
 public class BootTests
@@ -33,6 +34,28 @@ public class BootTests
             string loaded = game.Run("wait 2", "screen", "quit");
             Assert.DoesNotContain("loadingScreen", loaded);
             Assert.Contains("[StartScene]", loaded);
+        }
+    }
+
+    [Fact]
+    public void AnAsyncLoadActivatesWhenTheLastAsyncOperationIsActivated()
+    {
+        Player.RegisterScene("ActivatedLaterScene", () => new GameObject("ActivatedLaterObject"));
+        var loader = new GameObject("Loader").AddComponent<SceneLoader>();
+        try
+        {
+            loader.LoadSceneAdditiveAsync("ActivatedLaterScene");
+            Player.Run(0.5f);
+            Assert.DoesNotContain(Player.LoadedScenes, scene => scene.name == "ActivatedLaterScene");
+
+            loader.ActivateLastAsyncOperation();
+            Player.Run(0.5f);
+            Assert.Contains(Player.LoadedScenes, scene => scene.name == "ActivatedLaterScene");
+            Assert.False(loader.IsAsyncOperationPending());
+        }
+        finally
+        {
+            Object.DestroyImmediate(loader.gameObject);
         }
     }
 }

@@ -1,6 +1,10 @@
 // Jobs of the studio's servers (served here by the start program's local server): the cross-promotion ad is downloaded
 // on one run and shown on the next, and the queued analytics events are uploaded.
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using ALROREN.MicroAnalytics;
+using UnityEngine;
 using Xunit;
 
 public class CrossPromotionTests
@@ -50,6 +54,28 @@ public class CrossPromotionTests
 
             Assert.Contains("MicroAnalyticsEventsDropped", saved);
             Assert.DoesNotContain("event1=", saved);
+        }
+    }
+
+    [Fact]
+    public void AnEventValueWithASemicolonKeepsTheQueueReadable()
+    {
+        var analytics = new GameObject("MicroAnalytics").AddComponent<MicroAnalytics>();
+        try
+        {
+            PlayerPrefs.DeleteKey("MICRO_ANALYTICS_EVENTS_PREFS_KEY");
+            analytics.LogEvent(new Dictionary<string, object> { { "gameName", "Gum; Racer" } });
+            analytics.LogEvent(new Dictionary<string, object> { { "gameName", "Balloon Tower" } });
+            analytics.LogEvent(new Dictionary<string, object> { { "gameName", "Balloon Tower" } });
+
+            string queued = PlayerPrefs.GetString("MICRO_ANALYTICS_EVENTS_PREFS_KEY");
+            Assert.Single(Regex.Matches(queued, "Gum.u003B Racer"));
+            Assert.Equal(2, Regex.Matches(queued, "Balloon Tower").Count);
+        }
+        finally
+        {
+            PlayerPrefs.DeleteKey("MICRO_ANALYTICS_EVENTS_PREFS_KEY");
+            Object.DestroyImmediate(analytics.gameObject);
         }
     }
 }

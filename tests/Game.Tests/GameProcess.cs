@@ -12,6 +12,9 @@ public sealed class GameProcess : IDisposable
 {
     public string Home { get; } = Path.Combine(Path.GetTempPath(), "bubblegumhero-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The phone's time zone (TZ), where a run needs one other than this machine's.</summary>
+    public string TimeZone { get; set; }
+
     public string Run(params string[] commands)
     {
         Directory.CreateDirectory(Home);
@@ -23,6 +26,10 @@ public sealed class GameProcess : IDisposable
             WorkingDirectory = AppContext.BaseDirectory,
         };
         start.Environment["HOME"] = Home;
+        if (TimeZone != null)
+        {
+            start.Environment["TZ"] = TimeZone;
+        }
         using (Process process = Process.Start(start))
         {
             process.StandardInput.Write(string.Join("\n", commands) + "\n");

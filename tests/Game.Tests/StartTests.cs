@@ -97,4 +97,18 @@ public class StartTests
             Assert.DoesNotContain("GiftPopUp", second);
         }
     }
+
+    [Fact]
+    public void DailyGiftWaitsAFullDayInATimeZoneAheadOfUtc()
+    {
+        using (var game = new GameProcess { TimeZone = "Pacific/Kiritimati" })
+        {
+            string collected = System.DateTime.UtcNow.AddHours(-12).ToString("o");
+            game.Save("", "\"CLOUD_DATA\":\"{\\\"LAST_TIME_FREE_GIFT_COLLECTED_KEY\\\":\\\"" + collected + "\\\"}\"");
+            string output = game.Run("wait 5", "screen", "quit");
+
+            Assert.Contains("[StartScene]", output);
+            Assert.DoesNotContain("GiftPopUp", output);
+        }
+    }
 }

@@ -43,6 +43,14 @@ public class SoundPlayer : MonoBehaviour
         CheckMicrophoneMode();
     }
 
+    void OnDestroy()
+    {
+        OnSFXChanged -= OnSFXChangedAction;
+
+        Singleton<AdAdapter>.Instance.OnAnyAdStarted -= Mute;
+        Singleton<AdAdapter>.Instance.OnAnyAdEnded -= UnMute;
+    }
+
 
     void Update()
     {

@@ -61,9 +61,15 @@ public class PlayerDataCloudBridge : SaveLoadManager<PlayerDataCloudBridge>
     private PlayerDataFacade ResolveConflicts(PlayerDataFacade older, PlayerDataFacade newer, PlayerDataFacade result)
     {
         PlayerDataFacadeMain.Lock();
-        result = PlayerDataConflictResolver.Resolve(older, newer, result);
-        result.PlayerData.Data.MergeUnknownData(older.PlayerData.Data, newer.PlayerData.Data);
-        PlayerDataFacadeMain.Unlock();
+        try
+        {
+            result = PlayerDataConflictResolver.Resolve(older, newer, result);
+            result.PlayerData.Data.MergeUnknownData(older.PlayerData.Data, newer.PlayerData.Data);
+        }
+        finally
+        {
+            PlayerDataFacadeMain.Unlock();
+        }
 
         return result;
     }

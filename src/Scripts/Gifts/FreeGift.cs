@@ -38,12 +38,12 @@ public class FreeGift : MonoBehaviour
 
     private bool IsTimeToShow()
     {
-        return DateTime.Now >= GetTimeToShow();
+        return DateTime.UtcNow >= GetTimeToShow();
     }
 
     public void OnClaimButtonClicked()
     {
-        StoredData.CloudData.LastTimeFreeGiftCollected = DateTime.Now;
+        StoredData.CloudData.LastTimeFreeGiftCollected = DateTime.UtcNow;
         Singleton<LocalNotificationAdapter>.Instance.ScheduleFreeGiftNotification(hoursBetweenGifts * 60 * 60);
         StoredData.CloudData.Coins += coinsAmount;
     }

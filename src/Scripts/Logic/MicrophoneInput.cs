@@ -89,6 +89,11 @@ public class MicrophoneInput : MonoBehaviour
         }
         else
         {
+            if (wasBlowing)
+            {
+                OnMicrophoneInputEnded();
+            }
+
             isBlowing = false;
             wasBlowing = false;
             blowDuration = 0;

@@ -79,7 +79,7 @@ public class FullScreenCrossPromotionManager : MonoBehaviour
             float xOrg = (tex.width - cropWidth) / 2;
             float yOrg = (tex.height - cropHeight) / 2;
 
-            var newRect = new Rect(xOrg, 0, cropWidth, cropHeight);
+            var newRect = new Rect(xOrg, yOrg, cropWidth, cropHeight);
             Sprite croppedSprite = Sprite.Create(tex, newRect, new Vector2(0f, 0f));
             adsImage.sprite = croppedSprite;
             Content.SetActive(true);
@@ -128,7 +128,9 @@ public class FullScreenCrossPromotionManager : MonoBehaviour
         {
             CrossPlatformAds.Clicked.LogEvent(adsInfo.GameName);
             Application.OpenURL("market://details?id=" + adsInfo.GameID);
-            OnCloseAdsClick();
+            gameObject.SetActive(false);
+            CrossPromotionManager.IsCustomAdShowing = false;
+            director.OpenLoadingScene();
         }
     }
 

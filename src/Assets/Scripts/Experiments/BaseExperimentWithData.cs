@@ -60,7 +60,7 @@ namespace FenleZa {
 
         public string[,] LoadCSV(string fileName, int fileIndex, int columns) {
             TextAsset data = LoadCSVTextAsset(fileName, fileIndex);
-            string[] rows = data.text.Split('\n');
+            string[] rows = data.text.Trim().Split('\n');
 
             string[,] grid = new string[rows.Length - 1, columns];
             for (int i = 1; i < rows.Length; i++) {

@@ -15,7 +15,7 @@ public class ContinueSceneManager : MonoBehaviour, IContinueScenemanagerButtonsL
     {
         this.director = director;
 
-        if (!AdAdapter.Instance.IsRewardedVideoReady())
+        if (!StoredDataHelper.IsVip() && !AdAdapter.Instance.IsRewardedVideoReady())
         {
             director.OpenResultScene();
             return;

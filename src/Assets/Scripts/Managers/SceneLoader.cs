@@ -169,7 +169,7 @@ public class SceneLoader : MonoBehaviour
             corData.asyncOperatiom = operationaAsync;
             operationaAsync.allowSceneActivation = false;
 
-            while (!corData.ActivateScene)
+            while (!corData.ActivateScene && !activateAsyncOperation)
             {
                 yield return 0;
             }
@@ -191,7 +191,7 @@ public class SceneLoader : MonoBehaviour
             }
         }
 
-        m_changeCorRunning = false;
+        if (!corData.m_additiveLoad) m_changeCorRunning = false;
         p_scenePreviousName = p_sceneName;
     }
 

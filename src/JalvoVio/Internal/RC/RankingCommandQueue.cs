@@ -3,6 +3,7 @@
 
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 
@@ -109,8 +110,8 @@ namespace JalvoVio.Internal.RC {
                 MethodInvokedInfo cInfo = m_invokedInfo.Peek();
 
                 if (Time.unscaledTime > cInfo.m_invokeTime + REUSE_QUOTE_AFTER) {
-                    // if it's a login message or it's an operation that had already connected to the api
-                    if (IsApiConnected() || cInfo.m_type == CommandType.Login) {
+                    // if it's a login message, it's an operation that had already connected to the api, or a login waits to reconnect
+                    if (IsApiConnected() || cInfo.m_type == CommandType.Login || m_methodQueued.Any(method => method.m_type == CommandType.Login)) {
                         m_invokedInfo.Dequeue();
                         m_usingQuotes -= m_quotesCost[cInfo.m_type];
                     }
@@ -121,7 +122,7 @@ namespace JalvoVio.Internal.RC {
         private void CallMethodFromQueue() {
             MethodInfo cInfo = m_methodQueued.Peek();
 
-            if (m_usingQuotes + m_quotesCost[cInfo.m_type] < MAX_QUOTES_PER_SEC) {
+            if (m_usingQuotes + m_quotesCost[cInfo.m_type] <= MAX_QUOTES_PER_SEC) {
                 m_methodQueued.Dequeue();
 
                 m_usingQuotes += m_quotesCost[cInfo.m_type];

@@ -161,7 +161,7 @@ namespace ALROREN.MicroAnalytics
             StringBuilder sb = new StringBuilder();
             foreach (Event e in events)
             {
-                sb.Append(String.Format("{0}={1};", e.GetGuid(), e.GetJSONData().ToString()));
+                sb.Append(String.Format("{0}={1};", e.GetGuid(), e.GetJSONData().ToString().Replace(";", "\\u003B")));
             }
             string ready = sb.ToString().TrimEnd(';');
             PlayerPrefs.SetString(EVENTS_PREFS_KEY, ready);

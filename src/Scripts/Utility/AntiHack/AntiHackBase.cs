@@ -61,7 +61,7 @@ public abstract class AntiHackBase<T>
             throw new System.NullReferenceException("Trying to Save prefs with non defined key");
 
         SimpleAES aes = new SimpleAES();
-        string saveValue = aes.Encrypt(p_value.ToString() + DELIMITER + p_value.ToString());
+        string saveValue = aes.Encrypt(p_value + DELIMITER + p_value);
         PlayerPrefs.SetString(m_key, saveValue);
     }
 
@@ -84,7 +84,7 @@ public abstract class AntiHackBase<T>
         else
         {
             string decriptedValue = aes.Decrypt(loadedValue);
-            string[] strValues = decriptedValue.Split(new string[] { DELIMITER }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] strValues = (decriptedValue ?? string.Empty).Split(new string[] { DELIMITER }, System.StringSplitOptions.None);
             if (strValues.Length < 2 || !strValues[0].Equals(strValues[1]))
             {
                 p_value = default(T);

@@ -29,7 +29,7 @@ public class AntiHackString : AntiHackBase<string>
                 return null;
             }
 
-            string[] values = strValue.Split(new string[] { UNIQUE_DELIMITER }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] values = strValue.Split(new string[] { UNIQUE_DELIMITER }, System.StringSplitOptions.None);
             if (values.Length != 2)
             {
                 Debug.LogWarning("returned null ,2");

@@ -102,6 +102,7 @@ public class CharacterVisualInfo
 		try
 		{
 			Characters characters = (Characters)id;
+			if (!Enum.IsDefined(typeof(Characters), characters)) throw new ArgumentOutOfRangeException("id");
 			return characters.ToString();
 		}
 		catch (Exception )

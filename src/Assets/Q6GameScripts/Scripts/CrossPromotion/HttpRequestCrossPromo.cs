@@ -52,6 +52,7 @@ public class HttpRequestCrossPromo : MonoBehaviour
                 p_errorMessage = m_wwwRequest.error;
                 p_error = RequestError.OTHER;
                 p_loading = false;
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 p_fileData = null;
                 OnRequestFinished();
@@ -60,6 +61,7 @@ public class HttpRequestCrossPromo : MonoBehaviour
             {
                 p_errorMessage = "REQUEST EMPTY RESPONSE";
                 p_loading = false;
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 p_fileData = null;
                 p_error = RequestError.EMPTY_RESPONSE;
@@ -79,6 +81,7 @@ public class HttpRequestCrossPromo : MonoBehaviour
                     p_errorMessage = e.Message;
                     p_error = RequestError.OTHER;
                 }
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 OnRequestFinished();
             }

@@ -15,6 +15,6 @@ public class WorldStatsDB : ScriptableObject
 
 	private WorldStatsInfo GetStatsByWorldID(int worldID)
     {
-		return worldStatsInfos[DBs.AvailableContentDB.AvailableWorlds.IndexOf(worldID)];
+		return worldStatsInfos.Find(info => info.WorldID == worldID);
 	}
 }

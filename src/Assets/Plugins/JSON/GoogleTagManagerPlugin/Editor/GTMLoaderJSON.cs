@@ -59,7 +59,10 @@ public class GTMLoaderJSON : MonoBehaviour {
 		
 		for(int i =0;i < splitValues.Length; i ++) {
 			splitValues[i] = splitValues[i].Trim(' ', '{', '}');
-			string[] keyValues = splitValues[i].Split(':');
+			string[] keyValues = splitValues[i].Split(new char[] { ':' }, 2);
+			if(keyValues.Length < 2) {
+				continue;
+			}
 			
 			for(int c = 0; c < keyValues.Length; c++) {
 				keyValues[c] = keyValues[c].Trim('\'', ' ');
@@ -82,7 +85,10 @@ public class GTMLoaderJSON : MonoBehaviour {
 		for(int i =0;i < splitValues.Length; i ++)
 		{
 			splitValues[i] = splitValues[i].Trim(' ', '{', '}');
-			string[] keyValues = splitValues[i].Split(':');
+			string[] keyValues = splitValues[i].Split(new char[] { ':' }, 2);
+			if(keyValues.Length < 2) {
+				continue;
+			}
 			
 			for(int c = 0; c < keyValues.Length; c++) {
 				keyValues[c] = keyValues[c].Trim('\'', ' ');

@@ -17,7 +17,7 @@ public class RangeBound : MonoBehaviour
     {
         get
         {
-            return targetMaterial.GetFloat("_Size") * Vector3.one;
+            return targetMaterial.GetFloat("_Size") / scaler * Vector3.one;
         }
 
         set

@@ -11,6 +11,7 @@ public class ScoreUI : MonoBehaviour
 
     public void Restart()
     {
+        StopAllCoroutines();
         scoreText.text = string.Empty;
         currentScore = 0;
     }

@@ -100,7 +100,10 @@ public class ShopContentWorlds : ShopContent
         DeviceData.OnWorldSelected(DeviceData.SelectedWorld);
         RefreshSelection();
 
-        Milestones.RandomWorldEnabled.LogEvent();
+        if (DeviceData.IsRandomWorld)
+        {
+            Milestones.RandomWorldEnabled.LogEvent();
+        }
     }
 
     private void RefreshRandomToggleStatus()

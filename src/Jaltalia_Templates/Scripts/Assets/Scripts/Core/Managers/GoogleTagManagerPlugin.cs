@@ -84,7 +84,7 @@ public class GoogleTagManagerPlugin : Singleton<GoogleTagManagerPlugin>
                 expIDList.RemoveAt(0);
                 PushValueToDataLayer("expID", expIDtoTry);
                 LoadContainer();
-                expID = GetString("expKey", true);
+                expID = GetString("expKey", true) ?? string.Empty;
                 if (expID.Length > 0)
                 {
                     PlayerPrefs.SetString("GTM_HAD_EXP", "True");
