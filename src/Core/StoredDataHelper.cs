@@ -81,20 +81,20 @@ public class StoredDataHelper
 
     public static List<int> GetUnlockedWorldsList()
     {
-        List<int> list = new List<int>();
-        int num = DBs.AvailableContentDB.AvailableWorlds.Count;
-        for (int j = 0; j < num; j++)
+        List<int> unlockedWorlds = new List<int>();
+        int availableWorldsCount = DBs.AvailableContentDB.AvailableWorlds.Count;
+        for (int i = 0; i < availableWorldsCount; i++)
         {
-            if (IsWorldUnlocked(DBs.AvailableContentDB.AvailableWorlds[j]))
+            if (IsWorldUnlocked(DBs.AvailableContentDB.AvailableWorlds[i]))
             {
-                list.Add(DBs.AvailableContentDB.AvailableWorlds[j]);
+                unlockedWorlds.Add(DBs.AvailableContentDB.AvailableWorlds[i]);
             }
             else
             {
                 break;
             }
         }
-        return list;
+        return unlockedWorlds;
     }
 
     public static int GetCurrentLevel()

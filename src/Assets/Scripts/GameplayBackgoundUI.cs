@@ -21,12 +21,12 @@ public class GameplayBackgoundUI : MonoBehaviour
 
 	private void OnWorldSelectionChanged(int worldID)
 	{
-		var spriteRenderer = bg.sprite;
-		if (spriteRenderer != null)
+		var previousSprite = bg.sprite;
+		if (previousSprite != null)
 		{
 			bg.sprite = null;
-			Resources.UnloadAsset(spriteRenderer.texture);
-			spriteRenderer = null;
+			Resources.UnloadAsset(previousSprite.texture);
+			previousSprite = null;
 		}
 
 		bg.sprite = DBs.WorldVisualsDB.GetVisualByWorldID(worldID).GameBG;

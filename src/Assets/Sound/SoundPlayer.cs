@@ -56,8 +56,8 @@ public class SoundPlayer : MonoBehaviour
     {
         foreach (SoundType soundType in scheduledSoundTypes)
         {
-            SoundGroup audioSrc = GetSoundGroup(soundType);
-            if (!audioSrc.audioSource.isPlaying)
+            SoundGroup soundGroup = GetSoundGroup(soundType);
+            if (!soundGroup.audioSource.isPlaying)
                 PlaySound(soundType);
         }
     }
@@ -114,41 +114,41 @@ public class SoundPlayer : MonoBehaviour
 
     public void PlaySound(SoundType soundType, bool loop, float delay, int variation)
     {
-        SoundGroup audioSrc = GetSoundGroup(soundType);
+        SoundGroup soundGroup = GetSoundGroup(soundType);
 
-        if (audioSrc != null)
+        if (soundGroup != null)
         {
             if (variation == -1)
             {
-                audioSrc.audioSource.clip = DBs.SoundsDB.GetSoundSet(soundType).clips.RandomElement();
+                soundGroup.audioSource.clip = DBs.SoundsDB.GetSoundSet(soundType).clips.RandomElement();
             }
             else
             {
                 variation = Mathf.Clamp(variation, 0, (DBs.SoundsDB.GetSoundSet(soundType).clips.Count - 1));
-                audioSrc.audioSource.clip = DBs.SoundsDB.GetSoundSet(soundType).clips[variation];
+                soundGroup.audioSource.clip = DBs.SoundsDB.GetSoundSet(soundType).clips[variation];
             }
 
             if (Mathf.Approximately(delay, 0))
             {
-				if(!audioSrc.IsAllowingOverlapping())
+				if(!soundGroup.IsAllowingOverlapping())
 				{
-					audioSrc.audioSource.Play();
+					soundGroup.audioSource.Play();
 				} else
 				{
-					audioSrc.audioSource.PlayOneShot(audioSrc.audioSource.clip);
+					soundGroup.audioSource.PlayOneShot(soundGroup.audioSource.clip);
 				}
 			}
             else
             {
-                if (!audioSrc.IsAllowingOverlapping())
-					audioSrc.audioSource.PlayDelayed(delay);
+                if (!soundGroup.IsAllowingOverlapping())
+					soundGroup.audioSource.PlayDelayed(delay);
 				else
 				{
-					StartCoroutine(PlayOneShotDelayed(audioSrc.audioSource, delay));
+					StartCoroutine(PlayOneShotDelayed(soundGroup.audioSource, delay));
 				}
 
 			}
-            audioSrc.audioSource.loop = loop;
+            soundGroup.audioSource.loop = loop;
         }
     }
 
@@ -179,23 +179,23 @@ public class SoundPlayer : MonoBehaviour
 
     public void PlaySound(SoundType soundType, AudioClip clip, bool loop = false, float volume = 1)
     {
-        SoundGroup audioSrc = GetSoundGroup(soundType);
-        if (audioSrc != null)
+        SoundGroup soundGroup = GetSoundGroup(soundType);
+        if (soundGroup != null)
         {
-            audioSrc.SetVolume(volume);
-            audioSrc.audioSource.clip = clip;
-            audioSrc.audioSource.loop = loop;
-            audioSrc.audioSource.Play();
+            soundGroup.SetVolume(volume);
+            soundGroup.audioSource.clip = clip;
+            soundGroup.audioSource.loop = loop;
+            soundGroup.audioSource.Play();
         }
     }
 
     public void StopSound(SoundType soundType)
     {
-        SoundGroup audioSrc = GetSoundGroup(soundType);
+        SoundGroup soundGroup = GetSoundGroup(soundType);
 
-        if (audioSrc != null)
+        if (soundGroup != null)
         {
-            audioSrc.audioSource.Stop();
+            soundGroup.audioSource.Stop();
         }
     }
 
@@ -215,8 +215,8 @@ public class SoundPlayer : MonoBehaviour
 
     public int GetSoundsCount(SoundType soundType)
     {
-        SoundGroup audioSrc = GetSoundGroup(soundType);
-        if (audioSrc != null)
+        SoundGroup soundGroup = GetSoundGroup(soundType);
+        if (soundGroup != null)
         {
             return DBs.SoundsDB.GetSoundSet(soundType).clips.Count;
         }

@@ -32,15 +32,15 @@ public class PlayerDataCloudUploader : Singleton<PlayerDataCloudUploader>
 
     private void OnEnable()
     {
-        RankingCloudAdapter.OnSavingGameFinished += DecrementFlag;
+        RankingCloudAdapter.OnSavingGameFinished += ResetCloudUploadingFlag;
     }
 
     private void OnDisable()
     {
-        RankingCloudAdapter.OnSavingGameFinished -= DecrementFlag;
+        RankingCloudAdapter.OnSavingGameFinished -= ResetCloudUploadingFlag;
     }
 
-    private void DecrementFlag(bool success)
+    private void ResetCloudUploadingFlag(bool success)
     {
         CloudUploadingFlag = 0;
     }

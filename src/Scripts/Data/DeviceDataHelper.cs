@@ -10,7 +10,7 @@ public class DeviceDataHelper
         }
     }
 
-    public static void TryOverrideSelectedCharacterWithQuestGum()
+    public static void TryOverrideSelectedCharacterWithQuestCharacter()
     {
         if (DeviceData.IsQuestSetupButtonPressed && DeviceData.QuestCharacter != -1)
         {

@@ -46,10 +46,10 @@ public class FullScreenCrossPromotionManager : MonoBehaviour
 
     #region Universal Methods
 
-    public void LoadFullScreenAds(GamesInfo gameName, ICrossPromotionSceneDirector director)
+    public void LoadFullScreenAds(GamesInfo gameInfo, ICrossPromotionSceneDirector director)
     {
         this.director = director;
-        adsInfo = gameName;
+        adsInfo = gameInfo;
         SetImage();
     }
 

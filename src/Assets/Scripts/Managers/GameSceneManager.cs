@@ -22,7 +22,7 @@ public class GameSceneManager : MonoBehaviour, IGameplayManagementFromScenesDire
         ResultSceneInitializer.OnEnter -= OnResultSceneOpened;
     }
 
-    private void OnResultSceneOpened(ResultSceneInitializer obj)
+    private void OnResultSceneOpened(ResultSceneInitializer resultSceneInitializer)
     {
         gameplayController.OnResultSceneOpened();
     }

@@ -60,13 +60,13 @@ public class SoundManager : Singleton<SoundManager>
         }
     }
 
-    private void PlayCustomCharacterSound(SoundType menuIdleSound, List<CharactersCustomSoundsDB.CharacterSounds.SoundInfo> sounds, string soundEventName, int characterID)
+    private void PlayCustomCharacterSound(SoundType soundType, List<CharactersCustomSoundsDB.CharacterSounds.SoundInfo> sounds, string soundEventName, int characterID)
     {
         CharactersCustomSoundsDB.CharacterSounds.SoundInfo sound = sounds.FirstOrDefault(x => x.EventName.Equals(soundEventName));
         if (sound != null)
-            player.PlaySound(menuIdleSound, sound.Clip, false, sound.Volume);
+            player.PlaySound(soundType, sound.Clip, false, sound.Volume);
         else
-            Debug.LogError("EventName: " + soundEventName + " not exist in character " + characterID + " sounds list " + menuIdleSound.ToString() + " ");
+            Debug.LogError("EventName: " + soundEventName + " not exist in character " + characterID + " sounds list " + soundType.ToString() + " ");
     }
 
     public void StopIdleCharacterSounds()

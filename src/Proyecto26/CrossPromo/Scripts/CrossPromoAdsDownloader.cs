@@ -81,15 +81,14 @@ public class CrossPromoAdsDownloader : Singleton<MonoBehaviour>
     private void OnGetImage()
     {
         //Save the downloaded file to the path with generic name
-        string title = fileRequest.p_errorMessage;
-        bool error = fileRequest.p_error == HttpRequestCrossPromo.RequestError.NONE;
-        HttpRequestCrossPromo.RequestError p_error = fileRequest.p_error;
+        string errorMessage = fileRequest.p_errorMessage;
+        bool succeeded = fileRequest.p_error == HttpRequestCrossPromo.RequestError.NONE;
 
         string saveFileName = imagesFileNameToDownload[0];
 
         imagesFileNameToDownload.RemoveAt(0);
 
-        if (error)
+        if (succeeded)
         {
             try
             {
@@ -98,14 +97,13 @@ public class CrossPromoAdsDownloader : Singleton<MonoBehaviour>
             }
             catch(Exception ex)
             {
-                error = false;
+                succeeded = false;
                 Debug.LogWarning(ex.Message);
             }
         }
         else
         {
-            p_error = HttpRequestCrossPromo.RequestError.OTHER;
-            Debug.LogWarning(title + " : " + saveFileName);
+            Debug.LogWarning(errorMessage + " : " + saveFileName);
         }
         
         if (imagesFileNameToDownload.Count > 0)
@@ -118,11 +116,11 @@ public class CrossPromoAdsDownloader : Singleton<MonoBehaviour>
     {
         var prevRequestKey = requestKeys[0];
 
-        bool error = fileRequest.p_error == HttpRequestCrossPromo.RequestError.NONE;
+        bool succeeded = fileRequest.p_error == HttpRequestCrossPromo.RequestError.NONE;
 
         requestKeys.RemoveAt(0);
 
-        if (error)
+        if (succeeded)
         {
             if (prevRequestKey.Equals(crossPlatformFile))
             {

@@ -120,9 +120,9 @@ public class SwipeAnalyzer : MonoBehaviour
 	{
 		get
 		{
-			float num = DeltaSign.x * Mathf.InverseLerp(0f, instance.ScreenSize.x, Mathf.Abs(InputDelta.x));
-			float num2 = DeltaSign.y * Mathf.InverseLerp(0f, instance.ScreenSize.y, Mathf.Abs(InputDelta.y));
-			return new Vector3(num, num2, 0f);
+			float normalizedX = DeltaSign.x * Mathf.InverseLerp(0f, instance.ScreenSize.x, Mathf.Abs(InputDelta.x));
+			float normalizedY = DeltaSign.y * Mathf.InverseLerp(0f, instance.ScreenSize.y, Mathf.Abs(InputDelta.y));
+			return new Vector3(normalizedX, normalizedY, 0f);
 		}
 	}
 
@@ -167,14 +167,14 @@ public class SwipeAnalyzer : MonoBehaviour
 	{
 		get
 		{
-			Vector2 vector = new Vector2(0f, 0f);
+			Vector2 delta = new Vector2(0f, 0f);
 			if (instance.history.Count > 1)
 			{
-				Vector2 vector2 = instance.history[0];
-				Vector2 vector3 = instance.history[Mathf.Clamp(0, instance.history.Count - 1, 2)];
-				vector = vector2 - vector3;
+				Vector2 oldest = instance.history[0];
+				Vector2 newest = instance.history[Mathf.Clamp(0, instance.history.Count - 1, 2)];
+				delta = oldest - newest;
 			}
-			return (vector * instance.scalingFactor).magnitude;
+			return (delta * instance.scalingFactor).magnitude;
 		}
 	}
 
@@ -207,10 +207,10 @@ public class SwipeAnalyzer : MonoBehaviour
 		get
 		{
 			float result = 1f;
-			int num = 200;
-			if (Screen.dpi > 0f && num > 0)
+			int referenceDpi = 200;
+			if (Screen.dpi > 0f && referenceDpi > 0)
 			{
-				result = Mathf.Sqrt(num) / Mathf.Sqrt(Screen.dpi);
+				result = Mathf.Sqrt(referenceDpi) / Mathf.Sqrt(Screen.dpi);
 			}
 			return result;
 		}

@@ -38,7 +38,7 @@ public static class SwipeDirectionExt
 		}
 	}
 
-	public static SwipeDirection FlipPluz90Deg(this SwipeDirection current)
+	public static SwipeDirection FlipPlus90Deg(this SwipeDirection current)
 	{
 		return current.Opposite().FlipMin90Deg();
 	}

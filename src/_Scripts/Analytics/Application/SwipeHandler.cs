@@ -73,9 +73,9 @@ public class SwipeHandler : SwipeAnalyzerListener
 	{
 		delta.Normalize();
 		delta = Quaternion.AngleAxis(inputRotation, Vector3.forward) * delta;
-		Vector2 vector = new Vector2(Mathf.Abs(delta.x), Mathf.Abs(delta.y));
+		Vector2 absDelta = new Vector2(Mathf.Abs(delta.x), Mathf.Abs(delta.y));
 		lastSwipeAngle = Vector2.Angle(Vector2.right, delta);
-		if (vector.x > vector.y)
+		if (absDelta.x > absDelta.y)
 		{
 			OnSwipe((delta.x <= 0f) ? SwipeDirection.Right : SwipeDirection.Left);
 		}

@@ -30,12 +30,12 @@ public class AvailableContentDB : ScriptableObject
 	public int GetPreviousWorld(int worldID)
 	{
 		List<int> availableWorlds = AvailableWorlds;
-		int num = availableWorlds.IndexOf(worldID);
-		if (num == 0)
+		int worldIndex = availableWorlds.IndexOf(worldID);
+		if (worldIndex == 0)
 		{
 			Debug.LogError("This is the first world, cannot return previous world.");
 			return availableWorlds[0];
 		}
-		return availableWorlds[num - 1];
+		return availableWorlds[worldIndex - 1];
 	}
 }

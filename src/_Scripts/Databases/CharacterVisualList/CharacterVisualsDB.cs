@@ -101,9 +101,9 @@ public class CharacterVisualInfo
 	{
 		try
 		{
-			Characters characters = (Characters)id;
-			if (!Enum.IsDefined(typeof(Characters), characters)) throw new ArgumentOutOfRangeException("id");
-			return characters.ToString();
+			Characters character = (Characters)id;
+			if (!Enum.IsDefined(typeof(Characters), character)) throw new ArgumentOutOfRangeException("id");
+			return character.ToString();
 		}
 		catch (Exception )
 		{

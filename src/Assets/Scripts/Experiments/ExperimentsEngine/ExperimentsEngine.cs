@@ -176,9 +176,9 @@ namespace FenleZa {
 				string[] experimentNameToVariation = experimentsRunningFromCloud.Split(';');
 
 				Dictionary<string, string> cloudExperimentsRunning = new Dictionary<string, string>();
-				foreach(string test in experimentNameToVariation) {
-					string[] splitee = test.Split('-');
-					cloudExperimentsRunning.Add(splitee[0], splitee[1]);
+				foreach(string experimentEntry in experimentNameToVariation) {
+					string[] nameAndVariation = experimentEntry.Split('-');
+					cloudExperimentsRunning.Add(nameAndVariation[0], nameAndVariation[1]);
 				}
 				return cloudExperimentsRunning;
 			} else {

@@ -42,7 +42,7 @@ namespace FenleZa {
 		}
 
 		public QuestsExperimentData GetQuestsExperimentData() {
-			QuestsExperiment questsExperiment = GetQuestsExperimentExperiment();
+			QuestsExperiment questsExperiment = GetQuestsExperiment();
 			ComboExperiment comboExperiment = GetComboExperiment();
 
 			if(questsExperiment.IsRunning()) {
@@ -74,7 +74,7 @@ namespace FenleZa {
 			return experiment;
 		}
 
-		private QuestsExperiment GetQuestsExperimentExperiment() {
+		private QuestsExperiment GetQuestsExperiment() {
 			return (QuestsExperiment) experiments[typeof(QuestsExperiment)];
 		}
 

@@ -98,8 +98,8 @@ namespace JalvoVio.Internal.RC
         {
             if (p_IsAuthenticated)
             {
-                var cfg = m_achievementMapping.First(v => v.achievementEnum == achievement).achievementId;
-                GooglePlayManager.Instance.UnlockAchievementById(cfg);
+                var achievementId = m_achievementMapping.First(v => v.achievementEnum == achievement).achievementId;
+                GooglePlayManager.Instance.UnlockAchievementById(achievementId);
             }
         }
 

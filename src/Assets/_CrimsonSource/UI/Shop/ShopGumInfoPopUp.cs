@@ -72,7 +72,7 @@ public class ShopGumInfoPopUp : MonoBehaviour
 
     public void OnButtonSelect()
     {
-        DeviceDataHelper.TryOverrideSelectedCharacterWithQuestGum();
+        DeviceDataHelper.TryOverrideSelectedCharacterWithQuestCharacter();
         DeviceData.SelectedGum = currentGumID;
         Hide();
     }

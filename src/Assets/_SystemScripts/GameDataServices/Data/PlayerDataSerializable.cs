@@ -79,22 +79,22 @@ public abstract class PlayerDataSerializable {
     }
 
     protected List<T> GetList<T> (List<T> defaultValue) {
-        JSONArray returnValue =  cachedData.GetJSONNode().AsArray;
+        JSONArray jsonArray =  cachedData.GetJSONNode().AsArray;
 
-        if(returnValue == null) {
-            returnValue = CreateJsonArrayFromList(defaultValue);
+        if(jsonArray == null) {
+            jsonArray = CreateJsonArrayFromList(defaultValue);
         }
 
         List<T> toReturn = new List<T>();
 
         switch(PlayerDataUtilities.GetTypeClass<T>()) {
             case TypeClass.Primitive:
-                foreach (JSONNode node in returnValue) {
+                foreach (JSONNode node in jsonArray) {
                     toReturn.Add(PlayerDataUtilities.ChangeType<T>(node.Value));
                 }
                 break;
             case TypeClass.PlayerDataSerializable:
-                foreach (JSONNode node in returnValue) {
+                foreach (JSONNode node in jsonArray) {
                     object tmp = Activator.CreateInstance(typeof(T), node, key);
                     T castTmp = PlayerDataUtilities.ChangeType<T>(tmp);
                     toReturn.Add(castTmp);

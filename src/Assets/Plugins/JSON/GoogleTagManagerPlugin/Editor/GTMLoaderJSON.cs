@@ -25,8 +25,8 @@ public class GTMLoaderJSON : MonoBehaviour {
 
 		GTM.editorValues.Clear();
 
-		JSONNode jSONVariables = JSON.Parse(GTM.jsonFile.text);
-		JSONNode variables = jSONVariables["containerVersion"]["variable"];
+		JSONNode containerJSON = JSON.Parse(GTM.jsonFile.text);
+		JSONNode variables = containerJSON["containerVersion"]["variable"];
 		
 		for(int i = 0; i < variables.Count; i++) {
 			if(variables[i]["type"].Value == "c") {

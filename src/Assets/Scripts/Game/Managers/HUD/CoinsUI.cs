@@ -10,21 +10,21 @@ public class CoinsUI : MonoBehaviour
     [SerializeField] private FlyingCoinsUI flyingCoins = default;
     [SerializeField] private HorizontalLayoutGroup layout = default;
 
-    private int lastScore = 0;
+    private int lastCoins = 0;
 
-    public void SetCoins(int score)
+    public void SetCoins(int coins)
     {
-        coinsText.text = score.ToString();
+        coinsText.text = coins.ToString();
 
-        flyingCoins.SpawnFlyingCoins(score - lastScore, false);
-        lastScore = score;
+        flyingCoins.SpawnFlyingCoins(coins - lastCoins, false);
+        lastCoins = coins;
 
         if (gameObject.activeInHierarchy)
         {
             StartCoroutine(RefreshLayoutSize());
         }
 
-        if (score == 0)
+        if (coins == 0)
         {
             flyingCoins.Restart();
         }

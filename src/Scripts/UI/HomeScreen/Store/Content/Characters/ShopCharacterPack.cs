@@ -117,22 +117,22 @@ public class ShopCharacterPack : MonoBehaviour
             comingSoonObject.SetActive(false);
             if (isWorldUnlocked)
             {
-                SetLockedState();
+                SetUnlockedState();
             }
             else
             {
-                SetUnlockedState();
+                SetLockedState();
             }
         }
     }
 
-    private void SetLockedState()
+    private void SetUnlockedState()
     {
         lockedInfo.SetActive(false);
         header.color = DBs.WorldVisualsDB.GetVisualByWorldID(worldID).HeaderColor;
     }
 
-    private void SetUnlockedState()
+    private void SetLockedState()
     {
         lockedInfo.SetActive(true);
         int requiredLevel = DBs.WorldStatsDB.GetRequiredLevel(worldID);
