@@ -483,6 +483,6 @@ public class StoredDataHelper
         return FenleZa.ExperimentsManager.Instance.GetEconomyExperimentData().GetGumPriceByOrder(worldOrderIndex);
     }
 
-    public static Action<int> OnGumBought = (int a) => { };
-    public static Action<int> OnCharacterBought = (int a) => { };
+    public static Action<int> OnGumBought = a => { };
+    public static Action<int> OnCharacterBought = a => { };
 }

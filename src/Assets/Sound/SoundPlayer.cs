@@ -118,7 +118,7 @@ public class SoundPlayer : MonoBehaviour
 
         if (soundGroup != null)
         {
-            if (variation == -1)
+            if (variation == RANDOM_VARIATION)
             {
                 soundGroup.audioSource.clip = DBs.SoundsDB.GetSoundSet(soundType).clips.RandomElement();
             }

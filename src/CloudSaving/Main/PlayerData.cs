@@ -68,8 +68,7 @@ public class PlayerData : ISaveable
         {
             if (playerDataKeyValuePair.Value != null)
             {
-                PlayerDataSerializable playerDataSerializable = playerDataKeyValuePair.Value as PlayerDataSerializable;
-                playerDataSerializable.MarkAsNormalClass();
+                playerDataKeyValuePair.Value.MarkAsNormalClass();
             }
         }
     }

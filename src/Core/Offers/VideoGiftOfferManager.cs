@@ -24,7 +24,7 @@ public class VideoGiftOfferManager : IOfferManager
 
     public void OnGiftCollectedButtonClicked()
     {
-        AdAdapter.Instance.ShowRewardedVideo((bool fullyWatched) =>
+        AdAdapter.Instance.ShowRewardedVideo(fullyWatched =>
         {
             if (fullyWatched)
             {

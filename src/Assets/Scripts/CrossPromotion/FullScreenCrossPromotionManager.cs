@@ -96,7 +96,6 @@ public class FullScreenCrossPromotionManager : MonoBehaviour
 
     float RatioFactor()
     {
-        float k = 0f;
         float aspectRatio = 0f;
         float minAspectRatio = 0.5625f; // 9.0 / 16.0
         float maxAspectRatio = 0.75f; // 3.0 / 4.0
@@ -109,17 +108,15 @@ public class FullScreenCrossPromotionManager : MonoBehaviour
             aspectRatio = (float)Screen.height / (float)Screen.width;
         }
 
-        float maxRatioDiff = (float)maxAspectRatio - minAspectRatio;
+        float maxRatioDiff = maxAspectRatio - minAspectRatio;
         float currentRatioDiff = aspectRatio - minAspectRatio;
 
-        k = currentRatioDiff / maxRatioDiff;
-
-        return k;
+        return currentRatioDiff / maxRatioDiff;
     }
 
     bool IsPortrait()
     {
-        return (float)Screen.height > (float)Screen.width;
+        return Screen.height > Screen.width;
     }
 
     public void StartGameOrStore()

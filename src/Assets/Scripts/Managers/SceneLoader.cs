@@ -5,12 +5,12 @@ using UnityEngine.SceneManagement;
 
 public class SceneLoader : MonoBehaviour
 {
-    public static Action<string> OnSceneWillLoad = (string a) => { };
-    public static Action<string> OnSceneLoading = (string a) => { };
-    public static Action<string> OnSceneLoaded = (string a) => { };
-    public static Action<string> OnSceneWillUnload = (string a) => { };
+    public static Action<string> OnSceneWillLoad = a => { };
+    public static Action<string> OnSceneLoading = a => { };
+    public static Action<string> OnSceneLoaded = a => { };
+    public static Action<string> OnSceneWillUnload = a => { };
 
-    public static Action<string> OnAudioFadeTime = (string a) => { };
+    public static Action<string> OnAudioFadeTime = a => { };
 
     public class CorData
     {
@@ -117,7 +117,7 @@ public class SceneLoader : MonoBehaviour
 
         if (Mathf.Approximately(0f, withUnscaledDelay))
         {
-            LoadScene(sceneName, useLoadingScene, (ISceneCor) null);
+            LoadScene(sceneName, useLoadingScene, null);
         }
         else
         {

@@ -101,18 +101,16 @@ namespace JalvoVio
             
             if (seconds > 10)
             {
-                notif.ForEach((int v) => { notifTimes.Add(seconds + (v - 1) * DAY); });
+                notif.ForEach(v => { notifTimes.Add(seconds + (v - 1) * DAY); });
             }
             else
             {
-                notif.ForEach((int v) => { notifTimes.Add(v * DAY); });
+                notif.ForEach(v => { notifTimes.Add(v * DAY); });
             }
 
             foreach (var time in notifTimes)
             {
-                int timeCopy = time;
-                string textCopy = text;
-                ScheduleNotification(index, notificationTitle, textCopy, timeCopy, true);
+                ScheduleNotification(index, notificationTitle, text, time, true);
                 index++;
             }
             index--;

@@ -42,7 +42,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     private void OpenCrossPromotionScene()
     {
         CrossPromotionSceneInitializer.OnEnter += OnCrossPromotionSceneOpened;
-        sceneLoader.LoadSceneAdditive("CrossPromotionScene", 0f);
+        sceneLoader.LoadSceneAdditive(SceneNames.CROSS_PROMOTION_SCENE, 0f);
     }
 
     private void OnCrossPromotionSceneOpened(CrossPromotionSceneInitializer crossPromotionSceneInitializer)
@@ -55,15 +55,15 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     {
         // Start scene
         StartSceneInitializer.OnEnter += OnStartSceneOpenedFromDirector;
-        SceneLoader.CorData startSceneLoad = sceneLoader.LoadSceneAdditiveAsync("StartScene");
+        SceneLoader.CorData startSceneLoad = sceneLoader.LoadSceneAdditiveAsync(SceneNames.START_SCENE);
 
         // Game scene
         GameSceneInitializer.OnEnter += OnGameSceneOpenedFromDirector;
-        SceneLoader.CorData gameSceneLoad = sceneLoader.LoadSceneAdditiveAsync("GameScene");
+        SceneLoader.CorData gameSceneLoad = sceneLoader.LoadSceneAdditiveAsync(SceneNames.GAME_SCENE);
 
         // Shop scene
         ShopSceneInitializer.OnEnter += OnShopSceneOpenedFromStartScene;
-        SceneLoader.CorData shopSceneLoad = sceneLoader.LoadSceneAdditiveAsync("ShopScene");
+        SceneLoader.CorData shopSceneLoad = sceneLoader.LoadSceneAdditiveAsync(SceneNames.SHOP_SCENE);
 
         // Loading screen
         scenesLoadingScreen.LoadScenes(afterScenesLoaded, startSceneLoad, gameSceneLoad, shopSceneLoad);
@@ -88,7 +88,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     private void OnShopSceneOpenedFromStartScene(ShopSceneInitializer shopSceneInitializer)
     {
         ShopSceneInitializer.OnEnter -= OnShopSceneOpenedFromStartScene;
-        shopSceneInitializer.Init((IShopSceneDirector)this);
+        shopSceneInitializer.Init(this);
         this.shopSceneInitializer = shopSceneInitializer;
     }
 
@@ -98,10 +98,10 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     {
         this.shopTab = shopTab;
 
-        SceneLoader.OnSceneWillUnload.Invoke("StartScene");
+        SceneLoader.OnSceneWillUnload.Invoke(SceneNames.START_SCENE);
         startSceneInitializer.Deactivate(1f);
 
-        shopSceneInitializer.Init((IShopSceneDirector)this, shopTab);
+        shopSceneInitializer.Init(this, shopTab);
         shopSceneInitializer.Activate(0.225f);
     }
 
@@ -111,7 +111,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
 
     void IShopSceneDirector.BackToStartScene()
     {
-        SceneLoader.OnSceneWillUnload.Invoke("ShopScene");
+        SceneLoader.OnSceneWillUnload.Invoke(SceneNames.SHOP_SCENE);
         shopSceneInitializer.Deactivate(0.35f);
 
         startSceneInitializer.Init(this);
@@ -126,7 +126,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     {
         if (gameplayManagement != null)
         {
-            SceneLoader.OnSceneWillUnload.Invoke("StartScene");
+            SceneLoader.OnSceneWillUnload.Invoke(SceneNames.START_SCENE);
             startSceneInitializer.Deactivate(1f);
             gameplayManagement.OpenGame();
         }
@@ -135,7 +135,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     void IGameSceneDirector.OpenResultScene()
     {
         ResultSceneInitializer.OnEnter += OnResultSceneOpenedFromGameScene;
-        sceneLoader.LoadSceneAdditive("ResultScene", 0f);
+        sceneLoader.LoadSceneAdditive(SceneNames.RESULT_SCENE, 0f);
     }
 
     private void OnResultSceneOpenedFromGameScene(ResultSceneInitializer resultSceneInitializer)
@@ -147,7 +147,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     void IGameSceneDirector.OpenContinueScene()
     {
         ContinueSceneInitializer.OnEnter += OnContinueSceneOpenedFromGameScene;
-        sceneLoader.LoadSceneAdditive("ContinueScene", 0.5f);
+        sceneLoader.LoadSceneAdditive(SceneNames.CONTINUE_SCENE, 0.5f);
     }
 
     private void OnContinueSceneOpenedFromGameScene(ContinueSceneInitializer continueSceneInitializer)
@@ -162,10 +162,10 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
 
     void IResultSceneDirector.OpenOfferScene()
     {
-        sceneLoader.UnloadScene("ResultScene");
+        sceneLoader.UnloadScene(SceneNames.RESULT_SCENE);
 
         OfferSceneInitializer.OnEnter += OnOfferSceneOpenedFromResultScene;
-        sceneLoader.LoadSceneAdditive("OfferScene", 0f);
+        sceneLoader.LoadSceneAdditive(SceneNames.OFFER_SCENE, 0f);
     }
 
     private void OnOfferSceneOpenedFromResultScene(OfferSceneInitializer offerSceneInitializer)
@@ -180,7 +180,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
 
     void IOfferSceneDirector.OpenStartScene()
     {
-        sceneLoader.UnloadScene("OfferScene");
+        sceneLoader.UnloadScene(SceneNames.OFFER_SCENE);
 
         startSceneInitializer.Init(this);
         startSceneInitializer.Activate(0f);
@@ -192,9 +192,9 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     {
         this.gumMachineWorldID = gumMachineWorldID;
 
-        sceneLoader.UnloadScene("OfferScene");
+        sceneLoader.UnloadScene(SceneNames.OFFER_SCENE);
 
-        shopSceneInitializer.Init((IShopSceneDirector)this, gumMachineWorldID, true, isFree);
+        shopSceneInitializer.Init(this, gumMachineWorldID, true, isFree);
         shopSceneInitializer.Activate(0f);
 
         gameplayManagement.CloseGame();
@@ -206,10 +206,10 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
 
     void IContinueSceneDirector.OpenResultScene()
     {
-        sceneLoader.UnloadScene("ContinueScene");
+        sceneLoader.UnloadScene(SceneNames.CONTINUE_SCENE);
 
         ResultSceneInitializer.OnEnter += OnResultSceneOpenedFromGameContinueScene;
-        sceneLoader.LoadSceneAdditive("ResultScene", 0f);
+        sceneLoader.LoadSceneAdditive(SceneNames.RESULT_SCENE, 0f);
     }
 
     private void OnResultSceneOpenedFromGameContinueScene(ResultSceneInitializer resultSceneInitializer)
@@ -220,7 +220,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
 
     void IContinueSceneDirector.GameContinue()
     {
-        sceneLoader.UnloadScene("ContinueScene");
+        sceneLoader.UnloadScene(SceneNames.CONTINUE_SCENE);
         gameplayManagement.ContinueGame();
     }
 
@@ -232,7 +232,7 @@ public class ScenesDirector : MonoBehaviour, IStartSceneDirector, IShopSceneDire
     {
         OpenStartAndGameScene(() =>
         {
-            sceneLoader.UnloadScene("CrossPromotionScene");
+            sceneLoader.UnloadScene(SceneNames.CROSS_PROMOTION_SCENE);
         });
     }
 

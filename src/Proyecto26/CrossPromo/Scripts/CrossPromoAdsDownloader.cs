@@ -169,7 +169,7 @@ public class CrossPromoAdsDownloader : Singleton<MonoBehaviour>
                     if (String.IsNullOrEmpty(PlayerPrefs.GetString("CROSSPROMO_GAMES_INFO_JSON_STRING")) || //We dont have any previous info
                         prevCrossPromoArray.AsArray[i] == null || //we cant access the info for some reason
                         !Mathf.Approximately(gamesInfo[i].Version, prevCrossPromoArray.AsArray[i]["Version"].AsFloat) || //the versions are different
-                        !IsFileDownloaded((string)gamesInfo[i].GameName, (bool)gamesInfo[i].HaveIcon)) //we dont have the actual image
+                        !IsFileDownloaded(gamesInfo[i].GameName, gamesInfo[i].HaveIcon)) //we dont have the actual image
                     {
                         this.imagesFileNameToDownload.Add("FullScreen" + gamesInfo[i].GameName + ".jpg");
                         if (gamesInfo[i].HaveIcon)

@@ -30,7 +30,7 @@ public class SwipeAnalyzer : MonoBehaviour
 	{
 		get
 		{
-			return new Vector2((float)Screen.width, (float)Screen.height);
+			return new Vector2(Screen.width, Screen.height);
 		}
 	}
 
@@ -89,9 +89,7 @@ public class SwipeAnalyzer : MonoBehaviour
 			{
 				return instance.currentFrameInputPosition;
 			}
-			Vector3 result = Vector3.zero;
-			result = Input.GetTouch(0).position;
-			return result;
+			return Input.GetTouch(0).position;
 		}
 	}
 
@@ -103,8 +101,7 @@ public class SwipeAnalyzer : MonoBehaviour
 			{
 				return Vector3.zero;
 			}
-			Vector3 vector = instance.startSwipingPosition - instance.currentFrameInputPosition;
-			return vector;
+			return instance.startSwipingPosition - instance.currentFrameInputPosition;
 		}
 	}
 
@@ -134,8 +131,7 @@ public class SwipeAnalyzer : MonoBehaviour
 			{
 				return Vector3.zero;
 			}
-			Vector3 vector = instance.lastFrameInputPosition - instance.currentFrameInputPosition;
-			return vector;
+			return instance.lastFrameInputPosition - instance.currentFrameInputPosition;
 		}
 	}
 
@@ -182,7 +178,6 @@ public class SwipeAnalyzer : MonoBehaviour
 	{
 		get
 		{
-			Vector2 result = new Vector2(0f, 0f);
 			Vector2 a = Vector2.zero;
 			Vector2 b = Vector2.zero;
 			if (instance.history.Count > 1)
@@ -218,7 +213,7 @@ public class SwipeAnalyzer : MonoBehaviour
 
 	private void RefreshHistory()
 	{
-		if (history.Count >= 3)
+		if (history.Count >= HISTORY_LENGHT)
 		{
 			history.RemoveAt(0);
 		}

@@ -7,14 +7,14 @@ public class SwipeAnalyzerListener : MonoBehaviour
 
 	protected virtual void OnEnable()
 	{
-		SwipeAnalyzer.OnPointerDown = (Action)Delegate.Combine(SwipeAnalyzer.OnPointerDown, new Action(Activate));
-		SwipeAnalyzer.OnPointerUp = (Action)Delegate.Combine(SwipeAnalyzer.OnPointerUp, new Action(Deactivate));
+		SwipeAnalyzer.OnPointerDown += Activate;
+		SwipeAnalyzer.OnPointerUp += Deactivate;
 	}
 
 	protected virtual void OnDisable()
 	{
-		SwipeAnalyzer.OnPointerDown = (Action)Delegate.Remove(SwipeAnalyzer.OnPointerDown, new Action(Activate));
-		SwipeAnalyzer.OnPointerUp = (Action)Delegate.Remove(SwipeAnalyzer.OnPointerUp, new Action(Deactivate));
+		SwipeAnalyzer.OnPointerDown -= Activate;
+		SwipeAnalyzer.OnPointerUp -= Deactivate;
 	}
 
 	protected virtual void Activate()

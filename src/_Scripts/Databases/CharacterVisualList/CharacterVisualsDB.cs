@@ -18,7 +18,7 @@ public class CharacterVisualsDB : ScriptableObject
 
 	public CharacterVisualInfo GetInfoByCharacterID(int characterID)
 	{
-		return characterVisualInfos.Where((CharacterVisualInfo x) => x.CharacterID == characterID).FirstOrDefault();
+		return characterVisualInfos.Where(x => x.CharacterID == characterID).FirstOrDefault();
 	}
 }
 

@@ -167,7 +167,6 @@ public class CharactersCustomSoundsDB : ScriptableObject
 
 	public CharacterSounds GetCustomSoundsByCharacterID(int characterID)
 	{
-		CharacterSounds characterSounds = charactersSounds.Where((CharacterSounds x) => x.CharacterID == characterID).FirstOrDefault();
-		return characterSounds;
+		return charactersSounds.Where(x => x.CharacterID == characterID).FirstOrDefault();
 	}
 }

@@ -17,8 +17,8 @@ public class ExperienceSettingsDB : ScriptableObject
 
 	public ExperienceInfo GetExperienceInfo(int level)
 	{
-		level = Mathf.Clamp(level, 0, CommonExtensions.Last(experienceInfos).Level);
-		return experienceInfos.Where((ExperienceInfo x) => x.Level == level).FirstOrDefault();
+		level = Mathf.Clamp(level, 0, experienceInfos.Last().Level);
+		return experienceInfos.Where(x => x.Level == level).FirstOrDefault();
 	}
 
 	public int GetTotalExpRequiredForLevel(int level)

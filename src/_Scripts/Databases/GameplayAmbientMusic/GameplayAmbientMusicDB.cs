@@ -35,6 +35,6 @@ public class GameplayAmbientMusicDB : ScriptableObject
 
 	public AudioClip GetClip(int worldID)
 	{
-		return soundSets.Find((SoundSet x) => (int)x.World == worldID).Clip;
+		return soundSets.Find(x => (int)x.World == worldID).Clip;
 	}
 }

@@ -17,6 +17,6 @@ public class GumVisualsDB : ScriptableObject
 
 	public GumVisualInfo GetInfoByGumID(int gumID)
 	{
-		return gumVisualInfos.Where((GumVisualInfo x) => x.GumID == gumID).FirstOrDefault();
+		return gumVisualInfos.Where(x => x.GumID == gumID).FirstOrDefault();
 	}
 }

@@ -119,9 +119,7 @@ public class ShopGumRandomizerPopUp : MonoBehaviour
     {
         SetRewardBallColor();
 
-        int randomGumIndex = 0;
-
-        randomGumIndex = UnityEngine.Random.Range(0, randomizedGumPool.Count);
+        int randomGumIndex = UnityEngine.Random.Range(0, randomizedGumPool.Count);
 
         int wonGumID = randomizedGumPool[randomGumIndex].GumID;
 

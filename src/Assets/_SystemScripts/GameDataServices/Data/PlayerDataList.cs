@@ -14,8 +14,7 @@ public class PlayerDataList<T> : PlayerDataSerializable, IEnumerable<T> {
     }
 
     public override JSONNode GetJSONNode () {
-        JSONNode toReturn =  base.GetJSONNode();
-        JSONArray array = toReturn.AsArray ;
+        JSONArray array = base.GetJSONNode().AsArray ;
 
         if(array == null) {
             array = new JSONArray();

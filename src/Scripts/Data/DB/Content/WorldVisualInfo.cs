@@ -31,9 +31,7 @@ public class WorldVisualInfo
     private Sprite GetSprite(string folderName, string type)
 	{
         string pathToBg = folderName + "/" + worldID.ToString();
-        Sprite bg = null;
-
-        bg = Resources.Load<Sprite>(pathToBg);
+        Sprite bg = Resources.Load<Sprite>(pathToBg);
 
         if (bg == null)
         {

@@ -17,14 +17,12 @@ public class GoogleTagEditorMode : MonoBehaviour {
 	//=============================================     EDITOR FUNCTIONS      ==============================================
 	public int GetAchievementFrequency()
 	{
-		string adLimitParamString = "AchievementFrequency";
-		return (int)Singleton<GoogleTagManagerPlugin>.Instance.GetLong(adLimitParamString, false);
+		return (int)Singleton<GoogleTagManagerPlugin>.Instance.GetLong("AchievementFrequency", false);
 	}
 
 	public string GetVariation()
 	{
-		string key = "siema";
-		return Singleton<GoogleTagManagerPlugin>.Instance.GetString(key, false);
+		return Singleton<GoogleTagManagerPlugin>.Instance.GetString("siema", false);
 	}
 
 	[Serializable]

@@ -40,8 +40,7 @@ public class RangeSprite : MonoBehaviour
 
     public float GetLowerBound(float upperBound)
     {
-        float scaler = renderer.material.GetFloat("_SizeInner");
-        return scaler * upperBound;
+        return renderer.material.GetFloat("_SizeInner") * upperBound;
     }
 
     public void Enable()
