@@ -87,14 +87,14 @@ namespace UnityEngine
 
         public static void SetPaused(bool paused)
         {
-            if (paused) CallOnAwake("OnApplicationFocus", false);
-            CallOnAwake("OnApplicationPause", paused);
-            if (!paused) CallOnAwake("OnApplicationFocus", true);
+            if (paused) CallOnAwoken("OnApplicationFocus", false);
+            CallOnAwoken("OnApplicationPause", paused);
+            if (!paused) CallOnAwoken("OnApplicationFocus", true);
         }
 
         public static void QuitApplication()
         {
-            CallOnAwake("OnApplicationQuit", null);
+            CallOnAwoken("OnApplicationQuit", null);
             PlayerPrefs.Save();
             HasQuit = true;
         }
@@ -153,7 +153,7 @@ namespace UnityEngine
             }
         }
 
-        static void CallOnAwake(string message, object value)
+        static void CallOnAwoken(string message, object value)
         {
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {

@@ -1,4 +1,4 @@
-// Job "Boot": the DirectorScene loads the start, game and shop scenes behind the loading screen and the start screen shows.
+// Boot: the DirectorScene loads the start, game and shop scenes behind the loading screen and the start screen shows.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs of the studio's servers (served here by the start program's local server): the cross-promotion ad is downloaded
+// The studio's servers (served here by the start program's local server): the cross-promotion ad is downloaded
 // on one run and shown on the next, and the queued analytics events are uploaded.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs of the start: player data and settings kept between runs, sound and music, the back key and quitting.
+// The start: player data and settings kept between runs, sound and music, the back key and quitting.
 using System.Text.RegularExpressions;
 using Xunit;
 
